@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using GameFramework.DataTable;
 using UnityEngine;
 using UnityGameFramework.Runtime;
+using GameFramework;
+using GameFramework.Event;
 
 namespace DeformedSteelSpider
 {

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using GameFramework;
 using System;
+using UnityGameFramework.Runtime;
 
 namespace DeformedSteelSpider
 {

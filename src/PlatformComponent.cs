@@ -9,6 +9,8 @@ namespace DeformedSteelSpider
     /// </summary>
     public class PlatformComponent : GameFrameworkComponent
     {
+        [SerializeField]
+        private PlatformType m_PlatformType = PlatformType.Oppo;
         public PlatformType CurrentPlatformType { get; private set; }
         public int GameCount { get; private set; }
         public bool IsAllowReLife { get; private set; }
@@ -16,6 +18,7 @@ namespace DeformedSteelSpider
         protected override void Awake()
         {
             base.Awake();
+            CurrentPlatformType = m_PlatformType;
         }
         /// <summary>
         /// Reads GameEntry.Setting and, through AllowPlayPlatformAd, GameEntry.Ad. Both must be

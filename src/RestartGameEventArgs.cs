@@ -1,3 +1,4 @@
+using GameFramework;
 using PublicComponentCenter;
 
 namespace DeformedSteelSpider

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace DeformedSteelSpider
+{
+    /// <summary>
+    /// 身体网格
+    /// </summary>
+    public class PlayerBody : MonoBehaviour
+    {
+    }
+}

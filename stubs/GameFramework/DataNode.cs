@@ -1,0 +1,53 @@
+// Stand-in for Game Framework's data node tree (GameFramework.DataNode): named nodes that each hold one Variable.
+using System.Collections.Generic;
+
+namespace GameFramework.DataNode
+{
+    public interface IDataNode
+    {
+        string Name { get; }
+        string FullName { get; }
+        IDataNode Parent { get; }
+        T GetData<T>() where T : Variable;
+        void SetData<T>(T data) where T : Variable;
+        IDataNode GetChild(string name);
+        IDataNode GetOrAddChild(string name);
+    }
+
+    public sealed class DataNode : IDataNode
+    {
+        private readonly Dictionary<string, DataNode> m_Children = new Dictionary<string, DataNode>();
+        private Variable m_Data;
+
+        public DataNode(string name, DataNode parent)
+        {
+            Name = name;
+            Parent = parent;
+        }
+
+        public string Name { get; private set; }
+        public IDataNode Parent { get; private set; }
+        public string FullName { get { return Parent == null || Parent.Parent == null ? Name : Parent.FullName + "." + Name; } }
+
+        public T GetData<T>() where T : Variable { return m_Data as T; }
+        public void SetData<T>(T data) where T : Variable { m_Data = data; }
+
+        public IDataNode GetChild(string name)
+        {
+            DataNode child;
+            return m_Children.TryGetValue(name, out child) ? child : null;
+        }
+
+        public IDataNode GetOrAddChild(string name)
+        {
+            DataNode child;
+            if (!m_Children.TryGetValue(name, out child))
+            {
+                m_Children.Add(name, child = new DataNode(name, this));
+            }
+            return child;
+        }
+
+        public override string ToString() { return FullName + " = " + m_Data; }
+    }
+}

@@ -1,0 +1,62 @@
+// Stand-in for Game Framework's procedure component (UnityGameFramework.Runtime.ProcedureComponent): creates the
+// procedures named in the launcher prefab in Start, enters the entrance one on its first Update (after every Start
+// ran) and updates the current one every later frame.
+using System.Collections.Generic;
+using GameFramework.Fsm;
+using GameFramework.Procedure;
+using UnityEngine;
+
+namespace UnityGameFramework.Runtime
+{
+    public sealed class ProcedureComponent : GameFrameworkComponent
+    {
+        [SerializeField]
+        private string[] m_AvailableProcedureTypeNames = null;
+
+        [SerializeField]
+        private string m_EntranceProcedureTypeName = null;
+
+        private ProcedureManager m_ProcedureManager;
+        private System.Type m_EntranceProcedureType;
+        private bool m_Started;
+
+        public ProcedureBase CurrentProcedure { get { return m_ProcedureManager == null ? null : m_ProcedureManager.CurrentProcedure; } }
+        public float CurrentProcedureTime { get { return m_ProcedureManager == null ? 0f : m_ProcedureManager.CurrentProcedureTime; } }
+
+        private void Start()
+        {
+            List<FsmState<IProcedureManager>> procedures = new List<FsmState<IProcedureManager>>();
+            foreach (string typeName in m_AvailableProcedureTypeNames)
+            {
+                System.Type type = TypeFinder.Find(typeName);
+                if (type == null)
+                {
+                    GameFramework.Log.Error("Can not find procedure type '{0}'.", typeName);
+                    continue;
+                }
+                procedures.Add((ProcedureBase)System.Activator.CreateInstance(type));
+            }
+            m_EntranceProcedureType = TypeFinder.Find(m_EntranceProcedureTypeName);
+            m_ProcedureManager = new ProcedureManager();
+            m_ProcedureManager.Fsm = new Fsm<IProcedureManager>("Procedure", m_ProcedureManager, procedures);
+        }
+
+        private void Update()
+        {
+            if (!m_Started)
+            {
+                m_Started = true;
+                m_ProcedureManager.Fsm.Start(m_EntranceProcedureType);
+                return;
+            }
+            m_ProcedureManager.Fsm.Update(Time.deltaTime, Time.deltaTime);
+        }
+
+        private sealed class ProcedureManager : IProcedureManager
+        {
+            public Fsm<IProcedureManager> Fsm;
+            public ProcedureBase CurrentProcedure { get { return (ProcedureBase)Fsm.CurrentState; } }
+            public float CurrentProcedureTime { get { return Fsm.CurrentStateTime; } }
+        }
+    }
+}

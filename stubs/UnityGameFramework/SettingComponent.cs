@@ -1,0 +1,72 @@
+// Stand-in for Game Framework's setting component (UnityGameFramework.Runtime.SettingComponent): named values
+// read from <persistentDataPath>/settings.json in Awake and written back on every Set, so they survive a restart.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+namespace UnityGameFramework.Runtime
+{
+    public sealed class SettingComponent : GameFrameworkComponent
+    {
+        private SortedDictionary<string, string> m_Settings = new SortedDictionary<string, string>();
+        private string m_FilePath;
+
+        public int Count { get { return m_Settings.Count; } }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            m_FilePath = Path.Combine(Application.persistentDataPath, "settings.json");
+            if (File.Exists(m_FilePath))
+            {
+                m_Settings = GameFramework.Utility.Json.ToObject<SortedDictionary<string, string>>(File.ReadAllText(m_FilePath));
+            }
+        }
+
+        public bool Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(m_FilePath));
+            File.WriteAllText(m_FilePath, GameFramework.Utility.Json.ToJson(m_Settings));
+            return true;
+        }
+
+        public bool HasSetting(string settingName) { return m_Settings.ContainsKey(settingName); }
+
+        public string GetString(string settingName, string defaultValue = null)
+        {
+            string value;
+            return m_Settings.TryGetValue(settingName, out value) ? value : defaultValue;
+        }
+
+        public void SetString(string settingName, string value)
+        {
+            m_Settings[settingName] = value;
+            Save();
+        }
+
+        public bool GetBool(string settingName, bool defaultValue = false)
+        {
+            bool value;
+            return bool.TryParse(GetString(settingName), out value) ? value : defaultValue;
+        }
+
+        public void SetBool(string settingName, bool value) { SetString(settingName, value ? "true" : "false"); }
+
+        public int GetInt(string settingName, int defaultValue = 0)
+        {
+            int value;
+            return int.TryParse(GetString(settingName), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public void SetInt(string settingName, int value) { SetString(settingName, value.ToString(CultureInfo.InvariantCulture)); }
+
+        public float GetFloat(string settingName, float defaultValue = 0f)
+        {
+            float value;
+            return float.TryParse(GetString(settingName), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
+        }
+
+        public void SetFloat(string settingName, float value) { SetString(settingName, value.ToString(CultureInfo.InvariantCulture)); }
+    }
+}

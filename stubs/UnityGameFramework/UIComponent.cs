@@ -1,0 +1,228 @@
+// Stand-in for Game Framework's UI (UnityGameFramework.Runtime.UIComponent, UIForm, UIFormLogic, UIGroupHelperBase):
+// OpenUIForm instantiates a form prefab under its group object on a later frame (one instance per asset while it is
+// in use; a closed form stays inactive and is reused at once), calls OnInit once and OnOpen each open, and fires
+// OpenUIFormSuccessEventArgs;
+// CloseUIForm calls OnClose; open forms get OnUpdate every frame.
+using System.Collections.Generic;
+using GameFramework.UI;
+using UnityEngine;
+
+namespace UnityGameFramework.Runtime
+{
+    public sealed class UIForm : MonoBehaviour
+    {
+        public int SerialId { get; internal set; }
+        public string UIFormAssetName { get; internal set; }
+        public IUIGroup UIGroup { get; internal set; }
+        public UIFormLogic Logic { get; internal set; }
+    }
+
+    public abstract class UIFormLogic : MonoBehaviour
+    {
+        private Transform m_CachedTransform;
+
+        public UIForm UIForm { get; internal set; }
+        public string Name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public bool Available { get; private set; }
+        public Transform CachedTransform { get { if (m_CachedTransform == null) m_CachedTransform = transform; return m_CachedTransform; } }
+
+        public bool Visible
+        {
+            get { return Available && gameObject.activeSelf; }
+            set { gameObject.SetActive(value); }
+        }
+
+        protected internal virtual void OnInit(object userData) { }
+
+        protected internal virtual void OnOpen(object userData)
+        {
+            Available = true;
+            Visible = true;
+        }
+
+        protected internal virtual void OnClose(object userData)
+        {
+            Visible = false;
+            Available = false;
+        }
+
+        protected internal virtual void OnUpdate(float elapseSeconds, float realElapseSeconds) { }
+    }
+
+    public abstract class UIGroupHelperBase : MonoBehaviour
+    {
+        public abstract void SetDepth(int depth);
+    }
+
+    public sealed class UIComponent : GameFrameworkComponent
+    {
+        [SerializeField]
+        private string[] m_UIGroupNames = null;
+
+        [SerializeField]
+        private string m_UIGroupHelperTypeName = "DeformedSteelSpider.UGuiGroupHelper";
+
+        private readonly List<UIGroup> m_Groups = new List<UIGroup>();
+        private readonly List<UIForm> m_OpenForms = new List<UIForm>();
+        private readonly List<UIForm> m_ClosedForms = new List<UIForm>();
+        private readonly LaterFrame m_Loads = new LaterFrame();
+        private int m_Serial;
+
+        public int UIGroupCount { get { return m_Groups.Count; } }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            if (m_UIGroupNames != null)
+            {
+                foreach (string name in m_UIGroupNames)
+                {
+                    GetOrAddGroup(name);
+                }
+            }
+        }
+
+        public bool HasUIGroup(string uiGroupName) { return m_Groups.Exists(g => g.Name == uiGroupName); }
+
+        public IUIGroup GetUIGroup(string uiGroupName) { return m_Groups.Find(g => g.Name == uiGroupName); }
+
+        public bool HasUIForm(int serialId) { return GetUIForm(serialId) != null; }
+
+        public bool HasUIForm(string uiFormAssetName) { return GetUIForm(uiFormAssetName) != null; }
+
+        public UIForm GetUIForm(int serialId) { return m_OpenForms.Find(f => f.SerialId == serialId); }
+
+        public UIForm GetUIForm(string uiFormAssetName) { return m_OpenForms.Find(f => f.UIFormAssetName == uiFormAssetName); }
+
+        public UIForm[] GetAllLoadedUIForms() { return m_OpenForms.ToArray(); }
+
+        // A closed instance of the asset opens at once; otherwise the prefab loads and opens on a later frame, as an
+        // asynchronous asset load would.
+        public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData = null)
+        {
+            int serialId = ++m_Serial;
+            UIGroup group = GetOrAddGroup(uiGroupName);
+            UIForm uiForm = m_ClosedForms.Find(f => f.UIFormAssetName == uiFormAssetName);
+            if (uiForm != null)
+            {
+                m_ClosedForms.Remove(uiForm);
+                uiForm.transform.SetParent(group.Helper.transform, false);
+                Open(uiForm, serialId, group, false, userData);
+                return serialId;
+            }
+            m_Loads.Add(() =>
+            {
+                GameObject prefab = PlayerHost.LoadAsset(uiFormAssetName) as GameObject;
+                if (prefab == null)
+                {
+                    GameFramework.Log.Warning("Can not load UI form asset '{0}'.", uiFormAssetName);
+                    return;
+                }
+                GameObject instance = Instantiate(prefab, group.Helper.transform);
+                uiForm = instance.GetOrAddComponent<UIForm>();
+                uiForm.UIFormAssetName = uiFormAssetName;
+                uiForm.Logic = instance.GetComponent<UIFormLogic>();
+                uiForm.Logic.UIForm = uiForm;
+                Open(uiForm, serialId, group, true, userData);
+            });
+            return serialId;
+        }
+
+        private void Open(UIForm uiForm, int serialId, UIGroup group, bool isNewInstance, object userData)
+        {
+            uiForm.SerialId = serialId;
+            uiForm.UIGroup = group;
+            m_OpenForms.Add(uiForm);
+            if (isNewInstance)
+            {
+                uiForm.Logic.OnInit(userData);
+            }
+            uiForm.Logic.OnOpen(userData);
+            GameEntry.GetComponent<EventComponent>().Fire(this, OpenUIFormSuccessEventArgs.Create(uiForm, userData));
+        }
+
+        public void CloseUIForm(int serialId, object userData = null)
+        {
+            UIForm uiForm = GetUIForm(serialId);
+            if (uiForm == null)
+            {
+                GameFramework.Log.Warning("Can not find UI form '{0}'.", serialId);
+                return;
+            }
+            CloseUIForm(uiForm, userData);
+        }
+
+        public void CloseUIForm(UIForm uiForm, object userData = null)
+        {
+            if (!m_OpenForms.Remove(uiForm))
+            {
+                GameFramework.Log.Warning("UI form '{0}' is not open.", uiForm == null ? "null" : uiForm.UIFormAssetName);
+                return;
+            }
+            uiForm.Logic.OnClose(userData);
+            m_ClosedForms.Add(uiForm);
+        }
+
+        public void CloseAllLoadedUIForms(object userData = null)
+        {
+            foreach (UIForm uiForm in m_OpenForms.ToArray())
+            {
+                if (m_OpenForms.Contains(uiForm))
+                {
+                    CloseUIForm(uiForm, userData);
+                }
+            }
+        }
+
+        // A group named nowhere in the prefab is made on demand, one depth above the last.
+        private UIGroup GetOrAddGroup(string uiGroupName)
+        {
+            UIGroup group = m_Groups.Find(g => g.Name == uiGroupName);
+            if (group != null)
+            {
+                return group;
+            }
+            GameObject groupObject = new GameObject("UI Group - " + uiGroupName);
+            groupObject.transform.SetParent(transform, false);
+            System.Type helperType = TypeFinder.Find(m_UIGroupHelperTypeName);
+            if (helperType == null)
+            {
+                throw new System.Exception("Can not find UI group helper type '" + m_UIGroupHelperTypeName + "'.");
+            }
+            group = new UIGroup(this, uiGroupName, m_Groups.Count, (UIGroupHelperBase)groupObject.AddComponent(helperType));
+            m_Groups.Add(group);
+            group.Helper.SetDepth(group.Depth);
+            return group;
+        }
+
+        private void Update()
+        {
+            m_Loads.Run();
+            foreach (UIForm uiForm in m_OpenForms.ToArray())
+            {
+                if (m_OpenForms.Contains(uiForm) && uiForm.Logic.Available)
+                {
+                    uiForm.Logic.OnUpdate(Time.deltaTime, Time.deltaTime);
+                }
+            }
+        }
+
+        private sealed class UIGroup : IUIGroup
+        {
+            private readonly UIComponent m_Owner;
+
+            public UIGroup(UIComponent owner, string name, int depth, UIGroupHelperBase helper)
+            {
+                m_Owner = owner;
+                Name = name;
+                Depth = depth;
+                Helper = helper;
+            }
+
+            public string Name { get; private set; }
+            public int Depth { get; private set; }
+            public UIGroupHelperBase Helper { get; private set; }
+            public int UIFormCount { get { return m_Owner.m_OpenForms.FindAll(f => f.UIGroup == this).Count; } }
+        }
+    }
+}

@@ -1,0 +1,178 @@
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using DeformedSteelSpider;
+using PublicComponentCenter;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityGameFramework.Runtime;
+using Xunit;
+using GameEntry = DeformedSteelSpider.GameEntry;
+
+namespace DeformedSteelSpider.Tests
+{
+    public class MenuTests
+    {
+        private static MenuForm OpenMenu(GameSession s)
+        {
+            s.WaitUntil(() => s.Find<MenuForm>("MenuForm") != null);
+            return s.Find<MenuForm>("MenuForm");
+        }
+
+        private static bool InProcedure<T>() where T : class => GameEntry.Procedure.CurrentProcedure is T;
+
+        [Fact]
+        public void StartWithoutVersionServerReachesMenuWithMusic()
+        {
+            using (var s = new GameSession())
+            {
+                OpenMenu(s);
+                Assert.True(s.Logged("Check version failure"));
+                Assert.True(InProcedure<ProcedureMenu>());
+                Assert.Equal("TitleSteelSpider", s.Find<Image>("MenuForm/Title").sprite.name);
+                Assert.True(s.Logged("Sound Music: Assets/GameMain/Music/"));
+                Assert.Equal(PlatformType.Oppo, GameEntry.Platform.CurrentPlatformType);
+            }
+        }
+
+        [Fact]
+        public void StartWithVersionServerOpensUpdateUrlThenMenu()
+        {
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://localhost:18080/");
+                listener.Start();
+                byte[] body = File.ReadAllBytes(Path.Combine(PlayerHost.AssetRoot, "stubs/VersionServer/version.json"));
+                Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                });
+                using (var s = new GameSession("HuaWei"))
+                {
+                    OpenMenu(s);
+                    Assert.True(s.Logged("http://localhost:18080/update.html"));
+                    Assert.False(s.Logged("Check version failure"));
+                    Assert.Equal("TitleSpaceTravel", s.Find<Image>("MenuForm/Title").sprite.name);
+                }
+            }
+        }
+
+        [Fact]
+        public void MusicButtonStopsAndPlaysWithIcon()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                MenuForm menu = OpenMenu(s);
+                s.Call("MenuForm", "OnMusicBtnClick");
+                Assert.Equal("MusicOff", menu.MusicImage.sprite.name);
+                Assert.Equal(0f, GameEntry.Sound.GetSoundGroup("Sound").Volume);
+                s.Call("MenuForm", "OnMusicBtnClick");
+                Assert.Equal("MusicOn", menu.MusicImage.sprite.name);
+                Assert.Equal(1f, GameEntry.Sound.GetSoundGroup("Sound").Volume);
+            }
+        }
+
+        [Fact]
+        public void GiftsGrantTheirSettingAndHideAfterThird()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                OpenMenu(s);
+                s.Call("MenuForm", "OnStartGiftBtnClick");
+                Assert.Equal("惊雷斩", s.Find<Text>("MenuForm/Gifts/Text").text);
+                s.Call("MenuForm", "OnOpenGiftPackageBtnClick");
+                s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.Skill1", false));
+                Assert.Equal("雷霆万钧", s.Find<Text>("MenuForm/Gifts/Text").text);
+                s.Call("MenuForm", "OnCloseGiftBtnClick");
+                Assert.Equal("装甲变身", s.Find<Text>("MenuForm/Gifts/Text").text);
+                s.Call("MenuForm", "OnOpenGiftPackageBtnClick");
+                s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.Deformation", false));
+                Assert.Null(PlayerHost.Find("MenuForm/Gifts"));
+                Assert.False(GameEntry.Setting.GetBool("Setting.Skill2", false));
+            }
+        }
+
+        [Fact]
+        public void SurvivalVideoUnlocksAndEntersSurvival()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                OpenMenu(s);
+                Assert.NotNull(PlayerHost.Find("MenuForm/Tips"));
+                Assert.NotNull(PlayerHost.Find("MenuForm/MoreGameBtn"));
+                s.Call("MenuForm", "OnEnterSurvivalGameBtnClick");
+                s.WaitUntil(() => InProcedure<ProcedureMain>());
+                Assert.True(GameEntry.Setting.GetBool("Setting.IsUnlock", false));
+                Assert.Equal((int)GameMode.Survival, GameEntry.DataNode.GetData<VarInt>("GameMode").Value);
+            }
+        }
+
+        [Fact]
+        public void VideoBadgesShowOnLockedOppoFreeApp()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                s.Find<AdComponent>("Ad").IsFreeApp = true;
+                OpenMenu(s);
+                s.Wait(0.2f);
+                Assert.NotNull(PlayerHost.Find("MenuForm/SurvivalBtn/VideoIcon"));
+            }
+        }
+
+        [Fact]
+        public void HuaWeiMenuShowsInterstitialAndUnlockTips()
+        {
+            using (var s = new GameSession("HuaWei", editorResourceMode: true))
+            {
+                OpenMenu(s);
+                s.WaitUntil(() => s.Find<TipsForm>("TipsForm") != null);
+                Assert.Null(PlayerHost.Find("MenuForm/SurvivalBtn/VideoIcon"));
+                Assert.Null(PlayerHost.Find("MenuForm/MoreGameBtn"));
+                Assert.Equal("确认观看", s.Find<Text>("TipsForm/SureBtn/Text").text);
+                s.Call("TipsForm", "OnSureBtnClick");
+                s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.IsUnlock", false));
+                Assert.Null(PlayerHost.Find("TipsForm"));
+                Assert.True(InProcedure<ProcedureMenu>());
+            }
+        }
+
+        [Fact]
+        public void StartButtonPicksLevelAndStartsSimpleGameOnThatRow()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                OpenMenu(s);
+                s.Call("MenuForm", "OnStartGameBtnClick");
+                s.WaitUntil(() => s.Find<LevelForm>("LevelForm") != null);
+                Assert.Null(PlayerHost.Find("MenuForm"));
+                s.Call("LevelForm", "OnBackBtnClick");
+                OpenMenu(s);
+                s.Call("MenuForm", "OnStartGameBtnClick");
+                s.WaitUntil(() => s.Find<LevelForm>("LevelForm") != null);
+                s.Call("LevelForm", "OnLevelBtnClick", "2");
+                s.WaitUntil(() => InProcedure<ProcedureMain>());
+                ProcedureMain main = (ProcedureMain)GameEntry.Procedure.CurrentProcedure;
+                Assert.IsType<SimpleGame>(main.CurrentGame);
+                Assert.Equal(2, main.CurrentGame.CurrentLevel);
+            }
+        }
+
+        [Fact]
+        public void ExitPrivacyPolicyAndCustomerServiceGoThroughAdSdk()
+        {
+            using (var s = new GameSession(editorResourceMode: true))
+            {
+                OpenMenu(s);
+                s.Call("MenuForm", "OnPrivacypolicy");
+                Assert.True(s.Logged("ad-sdk.example/privacy-policy"));
+                s.Call("MenuForm", "Oncontactservice");
+                Assert.True(s.Logged("ad-sdk.example/customer-service"));
+                s.Call("MenuForm", "OnExitGameBtnClick");
+                Assert.True(PlayerHost.QuitRequested);
+            }
+        }
+    }
+}
