@@ -141,6 +141,11 @@ namespace DeformedSteelSpider
         public void SetDragItem(AbsDragObject target)
         {
             this.dragObject = target;
+            // The player may be shown before the store form opens.
+            if (dragObject && myPlayer)
+            {
+                dragObject.SetTarget(myPlayer.CachedTransform);
+            }
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Threading.Tasks;
 using DeformedSteelSpider;
 using PublicComponentCenter;
@@ -68,6 +67,7 @@ namespace DeformedSteelSpider.Tests
                 MenuForm menu = OpenMenu(s);
                 s.Call("MenuForm", "OnMusicBtnClick");
                 Assert.Equal("MusicOff", menu.MusicImage.sprite.name);
+                Assert.True(s.Logged("Sound stopped: Assets/GameMain/Music/BgMusic.mp3"));
                 Assert.Equal(0f, GameEntry.Sound.GetSoundGroup("Sound").Volume);
                 s.Call("MenuForm", "OnMusicBtnClick");
                 Assert.Equal("MusicOn", menu.MusicImage.sprite.name);

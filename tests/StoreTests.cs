@@ -56,7 +56,7 @@ namespace DeformedSteelSpider.Tests
                 Assert.Equal("购买", Button(s, 2));
                 Assert.Equal("1000", s.Find<Text>(Form + "/CoinText").text);
                 Assert.Equal("Finery1", Outfit(s));
-                Assert.Equal("Finery1", Slot(s, 1).GetComponentInChildren<Image>().sprite.name);
+                Assert.Equal("Finery1", s.Find<Image>(Form + "/Items/Item1/BgImage/ContentImage").sprite.name);
             }
         }
 
