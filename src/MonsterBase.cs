@@ -179,7 +179,7 @@ namespace DeformedSteelSpider
         /// </summary>
         protected virtual bool HitCollider()
         {
-            return Physics.OverlapSphere(CachedTransform.position + CachedTransform.forward, 0.5f,
+            return Physics.OverlapSphere(CachedTransform.position + Vector3.up + CachedTransform.forward, 0.5f,
                 1 << Constant.Layer.BuildingLayer).Length > 0;
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,8 @@ namespace DeformedSteelSpider.Tests
                 if (s_DataPath != null && Directory.Exists(s_DataPath)) Directory.Delete(s_DataPath, true);
                 s_DataPath = Path.Combine(Path.GetTempPath(), "dss-test-" + Guid.NewGuid().ToString("N"));
             }
+            // Builds outside the checkout (--artifacts-path) find the assets beside this source file.
+            if (PlayerHost.AssetRoot == null) PlayerHost.AssetRoot = Path.GetDirectoryName(Path.GetDirectoryName(SourceFile()));
             PlayerHost.PersistentDataPath = s_DataPath;
             PlayerHost.Echo = false;
             PlayerHost.Boot(beforeAwake: root =>
@@ -30,6 +33,8 @@ namespace DeformedSteelSpider.Tests
                 if (editorResourceMode) SetField(root.GetComponentInChildren<UnityGameFramework.Runtime.BaseComponent>(true), typeof(bool), "m_EditorResourceMode");
             });
         }
+
+        private static string SourceFile([CallerFilePath] string path = null) => path;
 
         private static void SetField(object target, Type type, string value)
         {

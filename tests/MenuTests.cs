@@ -19,6 +19,12 @@ namespace DeformedSteelSpider.Tests
             return s.Find<MenuForm>("MenuForm");
         }
 
+        private static bool Active(string path)
+        {
+            GameObject go = PlayerHost.Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+
         private static bool InProcedure<T>() where T : class => GameEntry.Procedure.CurrentProcedure is T;
 
         [Fact]
@@ -45,9 +51,12 @@ namespace DeformedSteelSpider.Tests
                 byte[] body = File.ReadAllBytes(Path.Combine(PlayerHost.AssetRoot, "stubs/VersionServer/version.json"));
                 Task.Run(() =>
                 {
-                    HttpListenerContext context = listener.GetContext();
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    while (true)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
                 });
                 using (var s = new GameSession("HuaWei"))
                 {
@@ -90,7 +99,7 @@ namespace DeformedSteelSpider.Tests
                 Assert.Equal("装甲变身", s.Find<Text>("MenuForm/Gifts/Text").text);
                 s.Call("MenuForm", "OnOpenGiftPackageBtnClick");
                 s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.Deformation", false));
-                Assert.Null(PlayerHost.Find("MenuForm/Gifts"));
+                Assert.False(Active("MenuForm/Gifts"));
                 Assert.False(GameEntry.Setting.GetBool("Setting.Skill2", false));
             }
         }
@@ -101,12 +110,17 @@ namespace DeformedSteelSpider.Tests
             using (var s = new GameSession(editorResourceMode: true))
             {
                 OpenMenu(s);
-                Assert.NotNull(PlayerHost.Find("MenuForm/Tips"));
-                Assert.NotNull(PlayerHost.Find("MenuForm/MoreGameBtn"));
-                s.Call("MenuForm", "OnEnterSurvivalGameBtnClick");
+                Assert.True(Active("MenuForm/Tips"));
+                Assert.True(Active("MenuForm/MoreGameBtn"));
+                s.Call("MenuForm", "OnSurvivalGameBtnClick");
                 s.WaitUntil(() => InProcedure<ProcedureMain>());
                 Assert.True(GameEntry.Setting.GetBool("Setting.IsUnlock", false));
                 Assert.Equal((int)GameMode.Survival, GameEntry.DataNode.GetData<VarInt>("GameMode").Value);
+            }
+            using (var s = new GameSession(editorResourceMode: true, keepData: true))
+            {
+                OpenMenu(s);
+                Assert.False(Active("MenuForm/Tips"));
             }
         }
 
@@ -118,7 +132,7 @@ namespace DeformedSteelSpider.Tests
                 s.Find<AdComponent>("Ad").IsFreeApp = true;
                 OpenMenu(s);
                 s.Wait(0.2f);
-                Assert.NotNull(PlayerHost.Find("MenuForm/SurvivalBtn/VideoIcon"));
+                Assert.True(Active("MenuForm/SurvivalBtn/VideoIcon"));
             }
         }
 
@@ -129,12 +143,13 @@ namespace DeformedSteelSpider.Tests
             {
                 OpenMenu(s);
                 s.WaitUntil(() => s.Find<TipsForm>("TipsForm") != null);
-                Assert.Null(PlayerHost.Find("MenuForm/SurvivalBtn/VideoIcon"));
-                Assert.Null(PlayerHost.Find("MenuForm/MoreGameBtn"));
+                s.Wait(0.1f);
+                Assert.False(Active("MenuForm/SurvivalBtn/VideoIcon"));
+                Assert.False(Active("MenuForm/MoreGameBtn"));
                 Assert.Equal("确认观看", s.Find<Text>("TipsForm/SureBtn/Text").text);
                 s.Call("TipsForm", "OnSureBtnClick");
                 s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.IsUnlock", false));
-                Assert.Null(PlayerHost.Find("TipsForm"));
+                Assert.False(Active("TipsForm"));
                 Assert.True(InProcedure<ProcedureMenu>());
             }
         }
@@ -147,7 +162,7 @@ namespace DeformedSteelSpider.Tests
                 OpenMenu(s);
                 s.Call("MenuForm", "OnStartGameBtnClick");
                 s.WaitUntil(() => s.Find<LevelForm>("LevelForm") != null);
-                Assert.Null(PlayerHost.Find("MenuForm"));
+                Assert.False(Active("MenuForm"));
                 s.Call("LevelForm", "OnBackBtnClick");
                 OpenMenu(s);
                 s.Call("MenuForm", "OnStartGameBtnClick");

@@ -39,12 +39,6 @@ namespace GameFramework
             }
         }
 
-        public static int GetUnusedCount(Type type)
-        {
-            Stack<IReference> pool;
-            return s_Pools.TryGetValue(type, out pool) ? pool.Count : 0;
-        }
-
         public static void ClearAll()
         {
             s_Pools.Clear();
@@ -83,17 +77,11 @@ namespace GameFramework
 
     public abstract class Variable
     {
-        public abstract Type Type { get; }
-        public abstract object GetValue();
-        public abstract void SetValue(object value);
     }
 
     public abstract class Variable<T> : Variable
     {
         public T Value { get; set; }
-        public override Type Type { get { return typeof(T); } }
-        public override object GetValue() { return Value; }
-        public override void SetValue(object value) { Value = (T)value; }
         public override string ToString() { return Value == null ? "<Null>" : Value.ToString(); }
     }
 

@@ -6,8 +6,6 @@ namespace GameFramework.DataNode
     public interface IDataNode
     {
         string Name { get; }
-        string FullName { get; }
-        IDataNode Parent { get; }
         T GetData<T>() where T : Variable;
         void SetData<T>(T data) where T : Variable;
         IDataNode GetChild(string name);
@@ -19,15 +17,12 @@ namespace GameFramework.DataNode
         private readonly Dictionary<string, DataNode> m_Children = new Dictionary<string, DataNode>();
         private Variable m_Data;
 
-        public DataNode(string name, DataNode parent)
+        public DataNode(string name)
         {
             Name = name;
-            Parent = parent;
         }
 
         public string Name { get; private set; }
-        public IDataNode Parent { get; private set; }
-        public string FullName { get { return Parent == null || Parent.Parent == null ? Name : Parent.FullName + "." + Name; } }
 
         public T GetData<T>() where T : Variable { return m_Data as T; }
         public void SetData<T>(T data) where T : Variable { m_Data = data; }
@@ -43,11 +38,9 @@ namespace GameFramework.DataNode
             DataNode child;
             if (!m_Children.TryGetValue(name, out child))
             {
-                m_Children.Add(name, child = new DataNode(name, this));
+                m_Children.Add(name, child = new DataNode(name));
             }
             return child;
         }
-
-        public override string ToString() { return FullName + " = " + m_Data; }
     }
 }

@@ -12,11 +12,9 @@ namespace GameFramework.DataTable
 
     public interface IDataTable<T> where T : IDataRow
     {
-        string Name { get; }
         int Count { get; }
         T MinIdDataRow { get; }
         T MaxIdDataRow { get; }
-        bool HasDataRow(int id);
         T GetDataRow(int id);
         T[] GetAllDataRows();
     }
@@ -32,7 +30,6 @@ namespace GameFramework.DataTable
         public int Count { get { return m_Rows.Count; } }
         public T MinIdDataRow { get { return m_Rows.Count > 0 ? m_Rows.First().Value : null; } }
         public T MaxIdDataRow { get { return m_Rows.Count > 0 ? m_Rows.Last().Value : null; } }
-        public bool HasDataRow(int id) { return m_Rows.ContainsKey(id); }
 
         public T GetDataRow(int id)
         {

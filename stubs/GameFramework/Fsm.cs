@@ -7,10 +7,8 @@ namespace GameFramework.Fsm
 {
     public interface IFsm<T> where T : class
     {
-        string Name { get; }
         T Owner { get; }
         FsmState<T> CurrentState { get; }
-        float CurrentStateTime { get; }
     }
 
     public abstract class FsmState<T> where T : class
@@ -19,7 +17,6 @@ namespace GameFramework.Fsm
         protected internal virtual void OnEnter(IFsm<T> fsm) { }
         protected internal virtual void OnUpdate(IFsm<T> fsm, float elapseSeconds, float realElapseSeconds) { }
         protected internal virtual void OnLeave(IFsm<T> fsm, bool isShutdown) { }
-        protected internal virtual void OnDestroy(IFsm<T> fsm) { }
 
         protected void ChangeState<TState>(IFsm<T> fsm) where TState : FsmState<T>
         {
@@ -36,9 +33,8 @@ namespace GameFramework.Fsm
     {
         private readonly Dictionary<Type, FsmState<T>> m_States = new Dictionary<Type, FsmState<T>>();
 
-        public Fsm(string name, T owner, IEnumerable<FsmState<T>> states)
+        public Fsm(T owner, IEnumerable<FsmState<T>> states)
         {
-            Name = name;
             Owner = owner;
             foreach (FsmState<T> state in states)
             {
@@ -50,15 +46,12 @@ namespace GameFramework.Fsm
             }
         }
 
-        public string Name { get; private set; }
         public T Owner { get; private set; }
         public FsmState<T> CurrentState { get; private set; }
-        public float CurrentStateTime { get; private set; }
 
         public void Start(Type stateType)
         {
             CurrentState = GetState(stateType);
-            CurrentStateTime = 0f;
             CurrentState.OnEnter(this);
         }
 
@@ -68,7 +61,6 @@ namespace GameFramework.Fsm
             {
                 return;
             }
-            CurrentStateTime += elapseSeconds;
             CurrentState.OnUpdate(this, elapseSeconds, realElapseSeconds);
         }
 
@@ -76,23 +68,8 @@ namespace GameFramework.Fsm
         {
             FsmState<T> state = GetState(stateType);
             CurrentState.OnLeave(this, false);
-            CurrentStateTime = 0f;
             CurrentState = state;
             CurrentState.OnEnter(this);
-        }
-
-        public void Shutdown()
-        {
-            if (CurrentState != null)
-            {
-                CurrentState.OnLeave(this, true);
-                CurrentState = null;
-            }
-            foreach (FsmState<T> state in m_States.Values)
-            {
-                state.OnDestroy(this);
-            }
-            m_States.Clear();
         }
 
         private FsmState<T> GetState(Type stateType)
@@ -100,7 +77,7 @@ namespace GameFramework.Fsm
             FsmState<T> state;
             if (stateType == null || !m_States.TryGetValue(stateType, out state))
             {
-                throw new Exception(string.Format("FSM '{0}' can not find state '{1}'.", Name, stateType));
+                throw new Exception(string.Format("FSM can not find state '{0}'.", stateType));
             }
             return state;
         }
@@ -112,7 +89,6 @@ namespace GameFramework.Procedure
     public interface IProcedureManager
     {
         ProcedureBase CurrentProcedure { get; }
-        float CurrentProcedureTime { get; }
     }
 
     public abstract class ProcedureBase : GameFramework.Fsm.FsmState<IProcedureManager>

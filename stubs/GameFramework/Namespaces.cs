@@ -5,7 +5,6 @@ namespace GameFramework.Entity
     public interface IEntityGroup
     {
         string Name { get; }
-        int EntityCount { get; }
     }
 }
 
@@ -15,7 +14,6 @@ namespace GameFramework.UI
     {
         string Name { get; }
         int Depth { get; }
-        int UIFormCount { get; }
     }
 }
 

@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static Object Instantiate(Object original) => Instantiate(original, null);
 
         // A prefab asset builds a live copy from its JSON; a live GameObject is copied through its own prefab if it came from one.
         public static Object Instantiate(Object original, Transform parent)
@@ -52,8 +51,6 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject.RemoveComponent(c);
             else if (Alive(obj)) obj.m_Destroyed = true;
         }
-
-        public static void DontDestroyOnLoad(Object target) { }
 
         // Components of T on active objects, in creation order.
         public static T[] FindObjectsOfType<T>() where T : Object

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
@@ -24,7 +22,7 @@ namespace UnityEngine
                     Math.Abs(r.x) * e.x + Math.Abs(u.x) * e.y + Math.Abs(f.x) * e.z,
                     Math.Abs(r.y) * e.x + Math.Abs(u.y) * e.y + Math.Abs(f.y) * e.z,
                     Math.Abs(r.z) * e.x + Math.Abs(u.z) * e.y + Math.Abs(f.z) * e.z);
-                return new Bounds { center = transform.TransformPoint(LocalCenter), extents = new Vector3(Math.Abs(ext.x), Math.Abs(ext.y), Math.Abs(ext.z)) };
+                return new Bounds { center = transform.TransformPoint(LocalCenter), extents = ext };
             }
         }
 
@@ -52,30 +50,21 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public bool isGrounded { get; private set; }
         protected override Vector3 LocalCenter => center;
         protected override Vector3 LocalExtents => new Vector3(radius, Math.Max(height / 2, radius), radius);
-
-        // Moves freely (no world geometry to collide with).
-        public void Move(Vector3 motion) { transform.position += motion; }
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public bool isKinematic { get; set; }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            float k = mode == ForceMode.Force ? Time.fixedDeltaTime / mass : mode == ForceMode.Acceleration ? Time.fixedDeltaTime : mode == ForceMode.Impulse ? 1 / mass : 1;
-            velocity += force * k;
-        }
+        // A force over one physics step on a body of mass 1.
+        public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
 
         // Velocity moves the body; without ground to rub on, a ground friction brings it to rest in about half a second.
         internal void Integrate(float dt)
         {
-            if (isKinematic || !gameObject.activeInHierarchy || velocity.sqrMagnitude < 1e-8f) return;
+            if (!gameObject.activeInHierarchy || velocity.sqrMagnitude < 1e-8f) return;
             transform.position += velocity * dt;
             velocity *= 0.85f;
         }

@@ -17,9 +17,7 @@ namespace UnityEngine
     {
         internal static double s_Time;
         public static float time => (float)s_Time;
-        public static float unscaledTime => (float)s_Time;
         public static float deltaTime => PlayerHost.FrameTime;
-        public static float unscaledDeltaTime => PlayerHost.FrameTime;
         public static float fixedDeltaTime => PlayerHost.FrameTime;
         public static int frameCount { get; internal set; }
     }

@@ -37,7 +37,6 @@ namespace UnityEngine.UI
 
     public class Graphic : Behaviour
     {
-        public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
     }
 
@@ -52,18 +51,13 @@ namespace UnityEngine.UI
         public float fillAmount { get; set; } = 1f;
     }
 
-    public class Selectable : Behaviour
-    {
-        public bool interactable { get; set; } = true;
-    }
-
-    public class Button : Selectable
+    public class Button : Behaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Behaviour
     {
         public class ToggleEvent : UnityEvent<bool> { }
         private bool m_IsOn;

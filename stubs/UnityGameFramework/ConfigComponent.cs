@@ -12,20 +12,16 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<string, string> m_Configs = new Dictionary<string, string>();
         private readonly LaterFrame m_Loads = new LaterFrame();
 
-        public int Count { get { return m_Configs.Count; } }
-
         public void LoadConfig(string configName, string configAssetName, object userData)
         {
             m_Loads.Add(() =>
             {
                 string error = KeyValueText.Load(configAssetName, m_Configs);
                 GameEntry.GetComponent<EventComponent>().Fire(this, error == null
-                    ? (GameFramework.Event.GameEventArgs)LoadConfigSuccessEventArgs.Create(configName, configAssetName, userData)
-                    : LoadConfigFailureEventArgs.Create(configName, configAssetName, error, userData));
+                    ? (GameFramework.Event.GameEventArgs)LoadConfigSuccessEventArgs.Create(configAssetName, userData)
+                    : LoadConfigFailureEventArgs.Create(configAssetName, error, userData));
             });
         }
-
-        public bool HasConfig(string configName) { return m_Configs.ContainsKey(configName); }
 
         public string GetString(string configName, string defaultValue = null)
         {
@@ -62,20 +58,16 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<string, string> m_Dictionary = new Dictionary<string, string>();
         private readonly LaterFrame m_Loads = new LaterFrame();
 
-        public int DictionaryCount { get { return m_Dictionary.Count; } }
-
         public void LoadDictionary(string dictionaryName, string dictionaryAssetName, object userData)
         {
             m_Loads.Add(() =>
             {
                 string error = KeyValueText.Load(dictionaryAssetName, m_Dictionary);
                 GameEntry.GetComponent<EventComponent>().Fire(this, error == null
-                    ? (GameFramework.Event.GameEventArgs)LoadDictionarySuccessEventArgs.Create(dictionaryName, dictionaryAssetName, userData)
-                    : LoadDictionaryFailureEventArgs.Create(dictionaryName, dictionaryAssetName, error, userData));
+                    ? (GameFramework.Event.GameEventArgs)LoadDictionarySuccessEventArgs.Create(dictionaryAssetName, userData)
+                    : LoadDictionaryFailureEventArgs.Create(dictionaryAssetName, error, userData));
             });
         }
-
-        public bool HasRawString(string key) { return m_Dictionary.ContainsKey(key); }
 
         // A missing key gives "<NoKey>key", as Game Framework does.
         public string GetString(string key, params object[] args)

@@ -8,9 +8,7 @@ namespace UnityGameFramework.Runtime
     public sealed class DataNodeComponent : GameFrameworkComponent
     {
         private static readonly char[] s_PathSplitSeparator = new char[] { '.', '/', '\\' };
-        private readonly DataNode m_Root = new DataNode("<Root>", null);
-
-        public IDataNode Root { get { return m_Root; } }
+        private readonly DataNode m_Root = new DataNode("<Root>");
 
         public T GetData<T>(string path) where T : Variable
         {

@@ -13,8 +13,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<Type, object> m_DataTables = new Dictionary<Type, object>();
         private readonly LaterFrame m_Loads = new LaterFrame();
 
-        public int Count { get { return m_DataTables.Count; } }
-
         public bool HasDataTable<T>() where T : class, IDataRow
         {
             return m_DataTables.ContainsKey(typeof(T));
@@ -68,7 +66,7 @@ namespace UnityGameFramework.Runtime
             {
                 Exception inner = exception is System.Reflection.TargetInvocationException ? exception.InnerException : exception;
                 GameFramework.Log.Warning("Load data table '{0}' failure: {1}", dataTableAssetName, inner.Message);
-                result = LoadDataTableFailureEventArgs.Create(dataRowType, dataTableAssetName, inner.Message, userData);
+                result = LoadDataTableFailureEventArgs.Create(dataTableAssetName, inner.Message, userData);
             }
             GameEntry.GetComponent<EventComponent>().Fire(this, result);
         }

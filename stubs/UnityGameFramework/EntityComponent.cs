@@ -14,7 +14,6 @@ namespace UnityGameFramework.Runtime
 
         public int Id { get; internal set; }
         public string EntityAssetName { get; internal set; }
-        public string EntityGroupName { get; internal set; }
         public EntityLogic Logic { get; internal set; }
     }
 
@@ -55,8 +54,6 @@ namespace UnityGameFramework.Runtime
         private readonly List<Entity> m_Entities = new List<Entity>();
         private readonly Dictionary<string, Transform> m_Groups = new Dictionary<string, Transform>();
 
-        public int EntityCount { get { return m_Entities.Count; } }
-
         public bool HasEntity(int entityId) { return GetEntity(entityId) != null; }
 
         public Entity GetEntity(int entityId) { return m_Entities.Find(e => e.Id == entityId); }
@@ -74,7 +71,7 @@ namespace UnityGameFramework.Runtime
             {
                 string errorMessage = "Can not load entity asset '" + entityAssetName + "'.";
                 GameFramework.Log.Warning(errorMessage);
-                GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntityFailureEventArgs.Create(entityId, entityLogicType, entityAssetName, entityGroupName, errorMessage, userData));
+                GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntityFailureEventArgs.Create(entityId, entityLogicType, entityAssetName, errorMessage, userData));
                 return;
             }
             GameObject instance = Instantiate(prefab, GetGroup(entityGroupName));
@@ -82,7 +79,6 @@ namespace UnityGameFramework.Runtime
             EntityLogic logic = (EntityLogic)(instance.GetComponent(entityLogicType) ?? instance.AddComponent(entityLogicType));
             entity.Id = entityId;
             entity.EntityAssetName = entityAssetName;
-            entity.EntityGroupName = entityGroupName;
             entity.Logic = logic;
             logic.Entity = entity;
             m_Entities.Add(entity);

@@ -11,15 +11,12 @@ public sealed class OpenUIFormSuccessEventArgs : GameFramework.Event.GameEventAr
     public override int Id { get { return EventId; } }
     public UIForm UIForm { get; private set; }
     public object UserData { get; private set; }
-
     public static OpenUIFormSuccessEventArgs Create(UIForm uiForm, object userData)
     {
         OpenUIFormSuccessEventArgs e = ReferencePool.Acquire<OpenUIFormSuccessEventArgs>();
-        e.UIForm = uiForm;
-        e.UserData = userData;
+        e.UIForm = uiForm; e.UserData = userData;
         return e;
     }
-
     public override void Clear() { UIForm = null; UserData = null; }
 }
 
@@ -29,20 +26,16 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(ShowEntitySuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public Type EntityLogicType { get; private set; }
         public Entity Entity { get; private set; }
+        public Type EntityLogicType { get; private set; }
         public object UserData { get; private set; }
-
         public static ShowEntitySuccessEventArgs Create(Entity entity, Type entityLogicType, object userData)
         {
             ShowEntitySuccessEventArgs e = ReferencePool.Acquire<ShowEntitySuccessEventArgs>();
-            e.Entity = entity;
-            e.EntityLogicType = entityLogicType;
-            e.UserData = userData;
+            e.Entity = entity; e.EntityLogicType = entityLogicType; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { EntityLogicType = null; Entity = null; UserData = null; }
+        public override void Clear() { Entity = null; EntityLogicType = null; UserData = null; }
     }
 
     public sealed class ShowEntityFailureEventArgs : GameFramework.Event.GameEventArgs
@@ -52,23 +45,15 @@ namespace UnityGameFramework.Runtime
         public int EntityId { get; private set; }
         public Type EntityLogicType { get; private set; }
         public string EntityAssetName { get; private set; }
-        public string EntityGroupName { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-
-        public static ShowEntityFailureEventArgs Create(int entityId, Type entityLogicType, string entityAssetName, string entityGroupName, string errorMessage, object userData)
+        public static ShowEntityFailureEventArgs Create(int entityId, Type entityLogicType, string entityAssetName, string errorMessage, object userData)
         {
             ShowEntityFailureEventArgs e = ReferencePool.Acquire<ShowEntityFailureEventArgs>();
-            e.EntityId = entityId;
-            e.EntityLogicType = entityLogicType;
-            e.EntityAssetName = entityAssetName;
-            e.EntityGroupName = entityGroupName;
-            e.ErrorMessage = errorMessage;
-            e.UserData = userData;
+            e.EntityId = entityId; e.EntityLogicType = entityLogicType; e.EntityAssetName = entityAssetName; e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { EntityId = 0; EntityLogicType = null; EntityAssetName = null; EntityGroupName = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { EntityId = 0; EntityLogicType = null; EntityAssetName = null; ErrorMessage = null; UserData = null; }
     }
 
     public sealed class LoadDataTableSuccessEventArgs : GameFramework.Event.GameEventArgs
@@ -78,16 +63,12 @@ namespace UnityGameFramework.Runtime
         public Type DataRowType { get; private set; }
         public string DataTableAssetName { get; private set; }
         public object UserData { get; private set; }
-
         public static LoadDataTableSuccessEventArgs Create(Type dataRowType, string dataTableAssetName, object userData)
         {
             LoadDataTableSuccessEventArgs e = ReferencePool.Acquire<LoadDataTableSuccessEventArgs>();
-            e.DataRowType = dataRowType;
-            e.DataTableAssetName = dataTableAssetName;
-            e.UserData = userData;
+            e.DataRowType = dataRowType; e.DataTableAssetName = dataTableAssetName; e.UserData = userData;
             return e;
         }
-
         public override void Clear() { DataRowType = null; DataTableAssetName = null; UserData = null; }
     }
 
@@ -95,129 +76,95 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(LoadDataTableFailureEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public Type DataRowType { get; private set; }
         public string DataTableAssetName { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-
-        public static LoadDataTableFailureEventArgs Create(Type dataRowType, string dataTableAssetName, string errorMessage, object userData)
+        public static LoadDataTableFailureEventArgs Create(string dataTableAssetName, string errorMessage, object userData)
         {
             LoadDataTableFailureEventArgs e = ReferencePool.Acquire<LoadDataTableFailureEventArgs>();
-            e.DataRowType = dataRowType;
-            e.DataTableAssetName = dataTableAssetName;
-            e.ErrorMessage = errorMessage;
-            e.UserData = userData;
+            e.DataTableAssetName = dataTableAssetName; e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { DataRowType = null; DataTableAssetName = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { DataTableAssetName = null; ErrorMessage = null; UserData = null; }
     }
 
     public sealed class LoadConfigSuccessEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(LoadConfigSuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public string ConfigName { get; private set; }
         public string ConfigAssetName { get; private set; }
         public object UserData { get; private set; }
-
-        public static LoadConfigSuccessEventArgs Create(string configName, string configAssetName, object userData)
+        public static LoadConfigSuccessEventArgs Create(string configAssetName, object userData)
         {
             LoadConfigSuccessEventArgs e = ReferencePool.Acquire<LoadConfigSuccessEventArgs>();
-            e.ConfigName = configName;
-            e.ConfigAssetName = configAssetName;
-            e.UserData = userData;
+            e.ConfigAssetName = configAssetName; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { ConfigName = null; ConfigAssetName = null; UserData = null; }
+        public override void Clear() { ConfigAssetName = null; UserData = null; }
     }
 
     public sealed class LoadConfigFailureEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(LoadConfigFailureEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public string ConfigName { get; private set; }
         public string ConfigAssetName { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-
-        public static LoadConfigFailureEventArgs Create(string configName, string configAssetName, string errorMessage, object userData)
+        public static LoadConfigFailureEventArgs Create(string configAssetName, string errorMessage, object userData)
         {
             LoadConfigFailureEventArgs e = ReferencePool.Acquire<LoadConfigFailureEventArgs>();
-            e.ConfigName = configName;
-            e.ConfigAssetName = configAssetName;
-            e.ErrorMessage = errorMessage;
-            e.UserData = userData;
+            e.ConfigAssetName = configAssetName; e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { ConfigName = null; ConfigAssetName = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { ConfigAssetName = null; ErrorMessage = null; UserData = null; }
     }
 
     public sealed class LoadDictionarySuccessEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(LoadDictionarySuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public string DictionaryName { get; private set; }
         public string DictionaryAssetName { get; private set; }
         public object UserData { get; private set; }
-
-        public static LoadDictionarySuccessEventArgs Create(string dictionaryName, string dictionaryAssetName, object userData)
+        public static LoadDictionarySuccessEventArgs Create(string dictionaryAssetName, object userData)
         {
             LoadDictionarySuccessEventArgs e = ReferencePool.Acquire<LoadDictionarySuccessEventArgs>();
-            e.DictionaryName = dictionaryName;
-            e.DictionaryAssetName = dictionaryAssetName;
-            e.UserData = userData;
+            e.DictionaryAssetName = dictionaryAssetName; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { DictionaryName = null; DictionaryAssetName = null; UserData = null; }
+        public override void Clear() { DictionaryAssetName = null; UserData = null; }
     }
 
     public sealed class LoadDictionaryFailureEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(LoadDictionaryFailureEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public string DictionaryName { get; private set; }
         public string DictionaryAssetName { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-
-        public static LoadDictionaryFailureEventArgs Create(string dictionaryName, string dictionaryAssetName, string errorMessage, object userData)
+        public static LoadDictionaryFailureEventArgs Create(string dictionaryAssetName, string errorMessage, object userData)
         {
             LoadDictionaryFailureEventArgs e = ReferencePool.Acquire<LoadDictionaryFailureEventArgs>();
-            e.DictionaryName = dictionaryName;
-            e.DictionaryAssetName = dictionaryAssetName;
-            e.ErrorMessage = errorMessage;
-            e.UserData = userData;
+            e.DictionaryAssetName = dictionaryAssetName; e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-
-        public override void Clear() { DictionaryName = null; DictionaryAssetName = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { DictionaryAssetName = null; ErrorMessage = null; UserData = null; }
     }
 
     public sealed class WebRequestSuccessEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(WebRequestSuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        private byte[] m_WebResponseBytes;
         public int SerialId { get; private set; }
         public string WebRequestUri { get; private set; }
-        public object UserData { get; private set; }
-
+        private byte[] m_WebResponseBytes;
         public byte[] GetWebResponseBytes() { return m_WebResponseBytes; }
-
+        public object UserData { get; private set; }
         public static WebRequestSuccessEventArgs Create(int serialId, string webRequestUri, byte[] webResponseBytes, object userData)
         {
             WebRequestSuccessEventArgs e = ReferencePool.Acquire<WebRequestSuccessEventArgs>();
-            e.SerialId = serialId;
-            e.WebRequestUri = webRequestUri;
-            e.m_WebResponseBytes = webResponseBytes;
-            e.UserData = userData;
+            e.SerialId = serialId; e.WebRequestUri = webRequestUri; e.m_WebResponseBytes = webResponseBytes; e.UserData = userData;
             return e;
         }
-
         public override void Clear() { SerialId = 0; WebRequestUri = null; m_WebResponseBytes = null; UserData = null; }
     }
 
@@ -229,17 +176,12 @@ namespace UnityGameFramework.Runtime
         public string WebRequestUri { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-
         public static WebRequestFailureEventArgs Create(int serialId, string webRequestUri, string errorMessage, object userData)
         {
             WebRequestFailureEventArgs e = ReferencePool.Acquire<WebRequestFailureEventArgs>();
-            e.SerialId = serialId;
-            e.WebRequestUri = webRequestUri;
-            e.ErrorMessage = errorMessage;
-            e.UserData = userData;
+            e.SerialId = serialId; e.WebRequestUri = webRequestUri; e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-
         public override void Clear() { SerialId = 0; WebRequestUri = null; ErrorMessage = null; UserData = null; }
     }
 }

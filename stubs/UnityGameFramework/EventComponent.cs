@@ -12,14 +12,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, List<EventHandler<global::GameEventArgs>>> m_Handlers = new Dictionary<int, List<EventHandler<global::GameEventArgs>>>();
         private readonly Queue<KeyValuePair<object, global::GameEventArgs>> m_Events = new Queue<KeyValuePair<object, global::GameEventArgs>>();
 
-        public int EventCount { get { return m_Events.Count; } }
-
-        public int Count(int id)
-        {
-            List<EventHandler<global::GameEventArgs>> handlers;
-            return m_Handlers.TryGetValue(id, out handlers) ? handlers.Count : 0;
-        }
-
         public bool Check(int id, EventHandler<global::GameEventArgs> handler)
         {
             List<EventHandler<global::GameEventArgs>> handlers;

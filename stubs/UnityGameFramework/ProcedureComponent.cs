@@ -21,7 +21,6 @@ namespace UnityGameFramework.Runtime
         private bool m_Started;
 
         public ProcedureBase CurrentProcedure { get { return m_ProcedureManager == null ? null : m_ProcedureManager.CurrentProcedure; } }
-        public float CurrentProcedureTime { get { return m_ProcedureManager == null ? 0f : m_ProcedureManager.CurrentProcedureTime; } }
 
         private void Start()
         {
@@ -38,7 +37,7 @@ namespace UnityGameFramework.Runtime
             }
             m_EntranceProcedureType = TypeFinder.Find(m_EntranceProcedureTypeName);
             m_ProcedureManager = new ProcedureManager();
-            m_ProcedureManager.Fsm = new Fsm<IProcedureManager>("Procedure", m_ProcedureManager, procedures);
+            m_ProcedureManager.Fsm = new Fsm<IProcedureManager>(m_ProcedureManager, procedures);
         }
 
         private void Update()
@@ -56,7 +55,6 @@ namespace UnityGameFramework.Runtime
         {
             public Fsm<IProcedureManager> Fsm;
             public ProcedureBase CurrentProcedure { get { return (ProcedureBase)Fsm.CurrentState; } }
-            public float CurrentProcedureTime { get { return Fsm.CurrentStateTime; } }
         }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityGameFramework.Runtime
         private SortedDictionary<string, string> m_Settings = new SortedDictionary<string, string>();
         private string m_FilePath;
 
-        public int Count { get { return m_Settings.Count; } }
-
         protected override void Awake()
         {
             base.Awake();
@@ -60,13 +58,5 @@ namespace UnityGameFramework.Runtime
         }
 
         public void SetInt(string settingName, int value) { SetString(settingName, value.ToString(CultureInfo.InvariantCulture)); }
-
-        public float GetFloat(string settingName, float defaultValue = 0f)
-        {
-            float value;
-            return float.TryParse(GetString(settingName), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : defaultValue;
-        }
-
-        public void SetFloat(string settingName, float value) { SetString(settingName, value.ToString(CultureInfo.InvariantCulture)); }
     }
 }

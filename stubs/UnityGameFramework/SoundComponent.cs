@@ -20,10 +20,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, string> m_PlayingSounds = new Dictionary<int, string>();
         private int m_Serial;
 
-        public int SoundGroupCount { get { return m_SoundGroups.Count; } }
-
-        public bool HasSoundGroup(string soundGroupName) { return m_SoundGroups.ContainsKey(soundGroupName); }
-
         // Groups are made on demand.
         public ISoundGroup GetSoundGroup(string soundGroupName)
         {
@@ -49,8 +45,6 @@ namespace UnityGameFramework.Runtime
                 playSoundParams != null && playSoundParams.Loop ? " (loop)" : string.Empty, soundGroup.Mute ? " (muted)" : string.Empty));
             return serialId;
         }
-
-        public bool IsPlaying(int serialId) { return m_PlayingSounds.ContainsKey(serialId); }
 
         public bool StopSound(int serialId)
         {

@@ -68,8 +68,6 @@ namespace UnityGameFramework.Runtime
         private readonly LaterFrame m_Loads = new LaterFrame();
         private int m_Serial;
 
-        public int UIGroupCount { get { return m_Groups.Count; } }
-
         protected override void Awake()
         {
             base.Awake();
@@ -82,19 +80,11 @@ namespace UnityGameFramework.Runtime
             }
         }
 
-        public bool HasUIGroup(string uiGroupName) { return m_Groups.Exists(g => g.Name == uiGroupName); }
-
-        public IUIGroup GetUIGroup(string uiGroupName) { return m_Groups.Find(g => g.Name == uiGroupName); }
-
-        public bool HasUIForm(int serialId) { return GetUIForm(serialId) != null; }
-
         public bool HasUIForm(string uiFormAssetName) { return GetUIForm(uiFormAssetName) != null; }
 
         public UIForm GetUIForm(int serialId) { return m_OpenForms.Find(f => f.SerialId == serialId); }
 
         public UIForm GetUIForm(string uiFormAssetName) { return m_OpenForms.Find(f => f.UIFormAssetName == uiFormAssetName); }
-
-        public UIForm[] GetAllLoadedUIForms() { return m_OpenForms.ToArray(); }
 
         // A closed instance of the asset opens at once; otherwise the prefab loads and opens on a later frame, as an
         // asynchronous asset load would.
@@ -163,17 +153,6 @@ namespace UnityGameFramework.Runtime
             m_ClosedForms.Add(uiForm);
         }
 
-        public void CloseAllLoadedUIForms(object userData = null)
-        {
-            foreach (UIForm uiForm in m_OpenForms.ToArray())
-            {
-                if (m_OpenForms.Contains(uiForm))
-                {
-                    CloseUIForm(uiForm, userData);
-                }
-            }
-        }
-
         // A group named nowhere in the prefab is made on demand, one depth above the last.
         private UIGroup GetOrAddGroup(string uiGroupName)
         {
@@ -189,7 +168,7 @@ namespace UnityGameFramework.Runtime
             {
                 throw new System.Exception("Can not find UI group helper type '" + m_UIGroupHelperTypeName + "'.");
             }
-            group = new UIGroup(this, uiGroupName, m_Groups.Count, (UIGroupHelperBase)groupObject.AddComponent(helperType));
+            group = new UIGroup(uiGroupName, m_Groups.Count, (UIGroupHelperBase)groupObject.AddComponent(helperType));
             m_Groups.Add(group);
             group.Helper.SetDepth(group.Depth);
             return group;
@@ -209,11 +188,8 @@ namespace UnityGameFramework.Runtime
 
         private sealed class UIGroup : IUIGroup
         {
-            private readonly UIComponent m_Owner;
-
-            public UIGroup(UIComponent owner, string name, int depth, UIGroupHelperBase helper)
+            public UIGroup(string name, int depth, UIGroupHelperBase helper)
             {
-                m_Owner = owner;
                 Name = name;
                 Depth = depth;
                 Helper = helper;
@@ -222,7 +198,6 @@ namespace UnityGameFramework.Runtime
             public string Name { get; private set; }
             public int Depth { get; private set; }
             public UIGroupHelperBase Helper { get; private set; }
-            public int UIFormCount { get { return m_Owner.m_OpenForms.FindAll(f => f.UIGroup == this).Count; } }
         }
     }
 }

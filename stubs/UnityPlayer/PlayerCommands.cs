@@ -22,7 +22,8 @@ namespace UnityPlayer
                     return "";
                 case "call" when words.Count >= 3:
                     string arg = words.Count > 3 ? string.Join(" ", words.GetRange(3, words.Count - 3)) : null;
-                    return PlayerHost.Call(words[1], words[2], arg) ? "" : "call failed";
+                    PlayerHost.Call(words[1], words[2], arg);
+                    return "";
                 case "show":
                     return Show();
                 case "quit":
