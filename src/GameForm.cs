@@ -33,10 +33,22 @@ namespace DeformedSteelSpider
         [SerializeField] private Text _resultText;
         [SerializeField] private GameObject _nextLevelBtn;
 
+        /// <summary>
+        /// 跳跃按钮，按下时起跳并发出跳跃事件
+        /// </summary>
+        [SerializeField] private ETCButton _jumpBtn;
+
         private ProcedureMain procedureMain;
         private float _tooltipTimer;
 
         #region 重载
+
+        protected override void OnInit(object userData)
+        {
+            base.OnInit(userData);
+            // 同Inspector中绑定的onDown：按下跳跃按钮即发出跳跃事件
+            _jumpBtn.onDown.AddListener(OnJumpBtnClick);
+        }
 
         protected override void OnOpen(object userData)
         {

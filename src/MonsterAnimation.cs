@@ -12,6 +12,14 @@ namespace DeformedSteelSpider
         /// </summary>
         private const int BulletTypeId = 28;
 
+        /// <summary>
+        /// 子弹出生点在怪物前上方的距离
+        /// </summary>
+        protected virtual float BulletOffset
+        {
+            get { return 1f; }
+        }
+
         public override void AttackPlayer()
         {
             // 命中帧时玩家仍在攻击距离内才受到伤害
@@ -32,7 +40,7 @@ namespace DeformedSteelSpider
             {
                 Camp = CampType.Enemy,
                 Monster = Monster,
-                Position = monsterTransform.position + Vector3.up + monsterTransform.forward,
+                Position = monsterTransform.position + (Vector3.up + monsterTransform.forward) * BulletOffset,
                 Rotation = monsterTransform.rotation
             };
             GameEntry.Entity.ShowBullet(bulletData);

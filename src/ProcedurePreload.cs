@@ -103,70 +103,59 @@ namespace DeformedSteelSpider
         private void OnLoadConfigSuccess(object sender, GameEventArgs e)
         {
             LoadConfigSuccessEventArgs ne = (LoadConfigSuccessEventArgs)e;
-            if (ne.UserData != this)
-            {
-                return;
-            }
-
-            m_LoadedFlag[ne.ConfigAssetName] = true;
-            Log.Info("Load config '{0}' OK.", ne.ConfigAssetName);
+            OnLoadSuccess(ne.UserData, "config", ne.ConfigAssetName);
         }
 
         private void OnLoadConfigFailure(object sender, GameEventArgs e)
         {
             LoadConfigFailureEventArgs ne = (LoadConfigFailureEventArgs)e;
-            if (ne.UserData != this)
-            {
-                return;
-            }
-
-            Log.Error("Can not load config '{0}' with error message '{1}'.", ne.ConfigAssetName, ne.ErrorMessage);
+            OnLoadFailure(ne.UserData, "config", ne.ConfigAssetName, ne.ErrorMessage);
         }
 
         private void OnLoadDataTableSuccess(object sender, GameEventArgs e)
         {
             LoadDataTableSuccessEventArgs ne = (LoadDataTableSuccessEventArgs)e;
-            if (ne.UserData != this)
-            {
-                return;
-            }
-
-            m_LoadedFlag[ne.DataTableAssetName] = true;
-            Log.Info("Load data table '{0}' OK.", ne.DataTableAssetName);
+            OnLoadSuccess(ne.UserData, "data table", ne.DataTableAssetName);
         }
 
         private void OnLoadDataTableFailure(object sender, GameEventArgs e)
         {
             LoadDataTableFailureEventArgs ne = (LoadDataTableFailureEventArgs)e;
-            if (ne.UserData != this)
-            {
-                return;
-            }
-
-            Log.Error("Can not load data table '{0}' with error message '{1}'.", ne.DataTableAssetName, ne.ErrorMessage);
+            OnLoadFailure(ne.UserData, "data table", ne.DataTableAssetName, ne.ErrorMessage);
         }
 
         private void OnLoadDictionarySuccess(object sender, GameEventArgs e)
         {
             LoadDictionarySuccessEventArgs ne = (LoadDictionarySuccessEventArgs)e;
-            if (ne.UserData != this)
-            {
-                return;
-            }
-
-            m_LoadedFlag[ne.DictionaryAssetName] = true;
-            Log.Info("Load dictionary '{0}' OK.", ne.DictionaryAssetName);
+            OnLoadSuccess(ne.UserData, "dictionary", ne.DictionaryAssetName);
         }
 
         private void OnLoadDictionaryFailure(object sender, GameEventArgs e)
         {
             LoadDictionaryFailureEventArgs ne = (LoadDictionaryFailureEventArgs)e;
-            if (ne.UserData != this)
+            OnLoadFailure(ne.UserData, "dictionary", ne.DictionaryAssetName, ne.ErrorMessage);
+        }
+
+        // 只处理本流程发起的加载
+        private void OnLoadSuccess(object userData, string kind, string assetName)
+        {
+            if (userData != this)
             {
                 return;
             }
 
-            Log.Error("Can not load dictionary '{0}' with error message '{1}'.", ne.DictionaryAssetName, ne.ErrorMessage);
+            m_LoadedFlag[assetName] = true;
+            Log.Info("Load {0} '{1}' OK.", kind, assetName);
+        }
+
+        private void OnLoadFailure(object userData, string kind, string assetName, string errorMessage)
+        {
+            if (userData != this)
+            {
+                return;
+            }
+
+            Log.Error("Can not load {0} '{1}' with error message '{2}'.", kind, assetName, errorMessage);
         }
     }
 }

@@ -20,21 +20,13 @@ namespace DeformedSteelSpider
             // 同一时间只播放一首音乐
             soundComponent.StopMusic();
 
-            IDataTable<DRMusic> dtMusic = GameEntry.DataTable.GetDataTable<DRMusic>();
-            DRMusic drMusic = dtMusic.GetDataRow(musicId);
+            DRMusic drMusic = GetDataRow<DRMusic>(musicId, "music");
             if (drMusic == null)
             {
-                Log.Warning("Can not load music '{0}' from data table.", musicId.ToString());
                 return 0;
             }
 
-            PlaySoundParams playSoundParams = new PlaySoundParams
-            {
-                Priority = 64,
-                Loop = true,
-                VolumeInSoundGroup = 1f,
-            };
-            s_MusicSerialId = soundComponent.PlaySound(AssetUtility.GetMusicAsset(drMusic.AssetName), "Music", 64, playSoundParams);
+            s_MusicSerialId = PlaySound(soundComponent, AssetUtility.GetMusicAsset(drMusic.AssetName), "Music", 64, true, 1f, null);
             return s_MusicSerialId;
         }
 
@@ -51,26 +43,18 @@ namespace DeformedSteelSpider
 
         public static int PlayUISound(this SoundComponent soundComponent, int uiSoundId)
         {
-            IDataTable<DRUISound> dtUISound = GameEntry.DataTable.GetDataTable<DRUISound>();
-            DRUISound drUISound = dtUISound.GetDataRow(uiSoundId);
+            DRUISound drUISound = GetDataRow<DRUISound>(uiSoundId, "UI sound");
             if (drUISound == null)
             {
-                Log.Warning("Can not load UI sound '{0}' from data table.", uiSoundId.ToString());
                 return 0;
             }
 
-            PlaySoundParams playSoundParams = new PlaySoundParams
-            {
-                Priority = drUISound.Priority,
-                Loop = false,
-                VolumeInSoundGroup = drUISound.Volume,
-            };
-            return soundComponent.PlaySound(AssetUtility.GetUISoundAsset(drUISound.AssetName), "UISound", drUISound.Priority, playSoundParams);
+            return PlaySound(soundComponent, AssetUtility.GetUISoundAsset(drUISound.AssetName), "UISound", drUISound.Priority, false, drUISound.Volume, null);
         }
 
         public static int PlaySoundMp3(this SoundComponent soundComponent, int soundId)
         {
-            return PlaySound(soundComponent, soundId + ".mp3", null);
+            return PlaySound(soundComponent, AssetUtility.GetSoundAsset(soundId + ".mp3"), "Sound", 0, false, 1f, null);
         }
 
         /// <summary>
@@ -78,7 +62,7 @@ namespace DeformedSteelSpider
         /// </summary>
         public static int PlaySoundWav(this SoundComponent soundComponent, int soundId, Entity bindingEntity = null, object userData = null)
         {
-            return PlaySound(soundComponent, soundId + ".wav", userData);
+            return PlaySound(soundComponent, AssetUtility.GetSoundAsset(soundId + ".wav"), "Sound", 0, false, 1f, userData);
         }
 
         public static void SetVolume(this SoundComponent soundComponent, string soundGroupName, float volume)
@@ -87,15 +71,26 @@ namespace DeformedSteelSpider
             soundGroup.Volume = volume;
         }
 
-        private static int PlaySound(SoundComponent soundComponent, string soundAssetName, object userData)
+        private static T GetDataRow<T>(int id, string soundKind) where T : class, IDataRow
+        {
+            T dataRow = GameEntry.DataTable.GetDataTable<T>().GetDataRow(id);
+            if (dataRow == null)
+            {
+                Log.Warning("Can not load {0} '{1}' from data table.", soundKind, id.ToString());
+            }
+
+            return dataRow;
+        }
+
+        private static int PlaySound(SoundComponent soundComponent, string soundAssetName, string soundGroupName, int priority, bool loop, float volumeInSoundGroup, object userData)
         {
             PlaySoundParams playSoundParams = new PlaySoundParams
             {
-                Priority = 0,
-                Loop = false,
-                VolumeInSoundGroup = 1f,
+                Priority = priority,
+                Loop = loop,
+                VolumeInSoundGroup = volumeInSoundGroup,
             };
-            return soundComponent.PlaySound(AssetUtility.GetSoundAsset(soundAssetName), "Sound", 0, playSoundParams, userData);
+            return soundComponent.PlaySound(soundAssetName, soundGroupName, priority, playSoundParams, userData);
         }
     }
 }

@@ -10,8 +10,7 @@ namespace DeformedSteelSpider.Tests
 {
     public class CombatTests
     {
-        // Menu -> level button -> in-game form with the player shown. The level scene's ground is not shipped, so the
-        // test lays one (building layer, top at y = 0) as the scene would.
+        // Menu -> level button -> in-game form with the player shown (standing on the launcher's ground).
         private static Player StartLevel(GameSession s, int level = 1)
         {
             s.WaitUntil(() => s.Find<MenuForm>("MenuForm") != null);
@@ -19,10 +18,6 @@ namespace DeformedSteelSpider.Tests
             s.WaitUntil(() => s.Find<LevelForm>("LevelForm") != null);
             s.Call("LevelForm", "OnLevelBtnClick", level.ToString());
             s.WaitUntil(() => s.Find<GameForm>("GameForm") != null && Object.FindObjectsOfType<Monster>().Length > 0);
-            var ground = new GameObject("Ground") { layer = Constant.Layer.BuildingLayer };
-            var box = ground.AddComponent<BoxCollider>();
-            box.size = new Vector3(400, 1, 400);
-            box.center = new Vector3(0, -0.5f, 0);
             s.Wait(0.2f);
             return s.Find<Player>("Player");
         }
@@ -67,37 +62,43 @@ namespace DeformedSteelSpider.Tests
                 s.Call("GameForm/Joystick", "SetAxis", "0,0");
                 Assert.InRange(Vector3.Distance(start, p.transform.position), 4.5f, 5.5f);
 
-                s.Call("GameForm", "OnJumpBtnClick");
+                // The jump button lifts the mech and fires the jump; attacks are refused until it lands on the ground.
+                s.Call("GameForm/JumpBtn", "Press");
                 s.Call("GameForm", "OnAttack1BtnClick");
                 s.Wait(0.5f);
                 Assert.Equal("Jump", model.LastTrigger);
+                Assert.True(p.transform.position.y > 3);
+                s.WaitUntil(() => p.transform.position.y == 0, 5);
+                s.Wait(0.1f);
                 s.Call("GameForm", "OnAttack1BtnClick");
                 s.Wait(0.1f);
                 Assert.Equal("Attack1", model.LastTrigger);
 
-                s.Call("GameForm", "OnUpBtnClick");
-                s.Wait(0.1f);
-                Assert.Equal(0.375f, p.transform.position.y, 3);
-                s.Call("GameForm", "OnFly1BtnClick");
-                s.Wait(0.1f);
-                Assert.Equal("Fly", model.LastTrigger);
-                for (int i = 0; i < 150; i++) s.Call("GameForm", "OnUpBtnClick");
-                s.Wait(0.1f);
-                Assert.Equal(60f, p.transform.position.y, 3);
-                for (int i = 0; i < 150; i++) s.Call("GameForm", "OnDownBtnClick");
-                s.Wait(0.1f);
-                Assert.Equal(3f, p.transform.position.y, 3);
-                s.Call("GameForm", "OnFly1BtnClick");
-                s.Wait(0.1f);
-                Assert.Equal("FlyToDown", model.LastTrigger);
-                Assert.Equal("Hide", s.Find<Animator>("Player/FlyRing/Body").PlayedStates.Last());
-
+                // Fly mode 2 hovers: up and down stay between the fly heights; leaving it, the mech falls and lands.
+                s.Call("GameForm/JumpBtn", "Press");
+                s.Wait(0.5f);
                 s.Call("GameForm", "OnFly2BtnClick");
                 s.Wait(0.1f);
                 Assert.Equal("Fly2", model.LastTrigger);
+                for (int i = 0; i < 150; i++) s.Call("GameForm", "OnUpBtnClick");
+                s.Wait(0.5f);
+                Assert.Equal(60f, p.transform.position.y, 3);
+                for (int i = 0; i < 150; i++) s.Call("GameForm", "OnDownBtnClick");
+                s.Wait(0.5f);
+                Assert.Equal(3f, p.transform.position.y, 3);
                 s.Call("GameForm", "OnFly2BtnClick");
-                s.Wait(0.1f);
+                s.WaitUntil(() => p.transform.position.y == 0, 5);
                 Assert.Equal("Hide2", s.Find<Animator>("Player/FlyRing2/Body").PlayedStates.Last());
+
+                // Fly mode 1 keeps gravity: the mech comes down and lands flying, FlyToDown.
+                s.Call("GameForm/JumpBtn", "Press");
+                s.Wait(0.5f);
+                s.Call("GameForm", "OnFly1BtnClick");
+                s.Wait(0.1f);
+                Assert.Equal("Fly", model.LastTrigger);
+                s.WaitUntil(() => model.LastTrigger == "FlyToDown", 5);
+                Assert.Equal(0f, p.transform.position.y);
+                Assert.Equal("Hide", s.Find<Animator>("Player/FlyRing/Body").PlayedStates.Last());
             }
         }
 

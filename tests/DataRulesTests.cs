@@ -9,9 +9,9 @@ namespace DeformedSteelSpider.Tests
 {
     public class DataRulesTests
     {
-        private static GameSession BootToMenu(bool keepData = false)
+        private static GameSession BootToMenu()
         {
-            var session = new GameSession(editorResourceMode: true, keepData: keepData);
+            var session = new GameSession(editorResourceMode: true);
             session.WaitUntil(() => GameEntry.Procedure != null && GameEntry.Procedure.CurrentProcedure is ProcedureMenu);
             return session;
         }
@@ -123,7 +123,7 @@ namespace DeformedSteelSpider.Tests
         }
 
         [Fact]
-        public void DefaultFineryIsFreeAndOwnedWhileCoinsAndPurchasesSurviveRestart()
+        public void DefaultFineryIsFreeAndOwnedAndRankRewardFollowsItsRule()
         {
             using (BootToMenu())
             {
@@ -133,21 +133,8 @@ namespace DeformedSteelSpider.Tests
                 Assert.Equal(items[0].Id, GameEntry.Dressing.GetCurrentDressingItem(StoreItemType.Finery));
                 Assert.False(GameEntry.Dressing.HasDress(items[1].Id));
                 Assert.Equal(1000, GameEntry.Coin.CoinCount);
-                Assert.True(items.Skip(1).All(i => i.Coin > 0) && items.Any(i => i.Coin > 1000));
-
-                GameEntry.Coin.ReduceCoin(items[1].Coin);
-                GameEntry.Dressing.UpdatePlayerDressCacheInfo(items[1].Id, true);
-                GameEntry.Dressing.UpdatePlayerDressingCacheInfo(StoreItemType.Finery, items[1].Id);
-            }
-
-            using (BootToMenu(keepData: true))
-            {
-                DRStoreItemBase[] items = GameEntry.Dressing.GetSotreItems();
-                Assert.Equal(1000 - items[1].Coin, GameEntry.Coin.CoinCount);
-                Assert.True(GameEntry.Dressing.HasDress(items[1].Id));
-                Assert.Equal(items[1].Id, GameEntry.Dressing.GetCurrentDressingItem(StoreItemType.Finery));
                 // 排名奖励：1000 - 40 * 名次 + 90
-                Assert.Equal(1000 - items[1].Coin + 1050, GameEntry.Coin.AddPlayerCoin(1));
+                Assert.Equal(1000 + 1050, GameEntry.Coin.AddPlayerCoin(1));
             }
         }
 

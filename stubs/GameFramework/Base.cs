@@ -58,21 +58,10 @@ namespace GameFramework
             return args == null || args.Length == 0 ? format : string.Format(format, args);
         }
 
-        public static void Debug(object message) { Write("Debug", message == null ? "null" : message.ToString()); }
-        public static void Debug(string message) { Write("Debug", message); }
-        public static void Debug(string format, params object[] args) { Write("Debug", Format(format, args)); }
-        public static void Info(object message) { Write("Info", message == null ? "null" : message.ToString()); }
-        public static void Info(string message) { Write("Info", message); }
         public static void Info(string format, params object[] args) { Write("Info", Format(format, args)); }
         public static void Warning(object message) { Write("Warning", message == null ? "null" : message.ToString()); }
-        public static void Warning(string message) { Write("Warning", message); }
         public static void Warning(string format, params object[] args) { Write("Warning", Format(format, args)); }
-        public static void Error(object message) { Write("Error", message == null ? "null" : message.ToString()); }
-        public static void Error(string message) { Write("Error", message); }
         public static void Error(string format, params object[] args) { Write("Error", Format(format, args)); }
-        public static void Fatal(object message) { Write("Fatal", message == null ? "null" : message.ToString()); }
-        public static void Fatal(string message) { Write("Fatal", message); }
-        public static void Fatal(string format, params object[] args) { Write("Fatal", Format(format, args)); }
     }
 
     public abstract class Variable

@@ -5,7 +5,6 @@ namespace GameFramework.DataNode
 {
     public interface IDataNode
     {
-        string Name { get; }
         T GetData<T>() where T : Variable;
         void SetData<T>(T data) where T : Variable;
         IDataNode GetChild(string name);
@@ -16,13 +15,6 @@ namespace GameFramework.DataNode
     {
         private readonly Dictionary<string, DataNode> m_Children = new Dictionary<string, DataNode>();
         private Variable m_Data;
-
-        public DataNode(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
 
         public T GetData<T>() where T : Variable { return m_Data as T; }
         public void SetData<T>(T data) where T : Variable { m_Data = data; }
@@ -38,7 +30,7 @@ namespace GameFramework.DataNode
             DataNode child;
             if (!m_Children.TryGetValue(name, out child))
             {
-                m_Children.Add(name, child = new DataNode(name));
+                m_Children.Add(name, child = new DataNode());
             }
             return child;
         }

@@ -7,13 +7,10 @@ namespace GameFramework.Fsm
 {
     public interface IFsm<T> where T : class
     {
-        T Owner { get; }
-        FsmState<T> CurrentState { get; }
     }
 
     public abstract class FsmState<T> where T : class
     {
-        protected internal virtual void OnInit(IFsm<T> fsm) { }
         protected internal virtual void OnEnter(IFsm<T> fsm) { }
         protected internal virtual void OnUpdate(IFsm<T> fsm, float elapseSeconds, float realElapseSeconds) { }
         protected internal virtual void OnLeave(IFsm<T> fsm, bool isShutdown) { }
@@ -33,20 +30,14 @@ namespace GameFramework.Fsm
     {
         private readonly Dictionary<Type, FsmState<T>> m_States = new Dictionary<Type, FsmState<T>>();
 
-        public Fsm(T owner, IEnumerable<FsmState<T>> states)
+        public Fsm(IEnumerable<FsmState<T>> states)
         {
-            Owner = owner;
             foreach (FsmState<T> state in states)
             {
                 m_States.Add(state.GetType(), state);
             }
-            foreach (FsmState<T> state in m_States.Values)
-            {
-                state.OnInit(this);
-            }
         }
 
-        public T Owner { get; private set; }
         public FsmState<T> CurrentState { get; private set; }
 
         public void Start(Type stateType)
@@ -88,7 +79,6 @@ namespace GameFramework.Procedure
 {
     public interface IProcedureManager
     {
-        ProcedureBase CurrentProcedure { get; }
     }
 
     public abstract class ProcedureBase : GameFramework.Fsm.FsmState<IProcedureManager>

@@ -1,20 +1,14 @@
 // Stand-in for the Game Framework namespaces the game imports but takes little from (GameFramework.Entity,
-// GameFramework.UI, GameFramework.Resource, GameFramework.Sound): the group and status types the components use.
+// GameFramework.UI, GameFramework.Resource, GameFramework.Sound): the sound group type the sound component uses;
+// IEntityGroup, IUIGroup and LoadResourceStatus only make their namespaces exist.
 namespace GameFramework.Entity
 {
-    public interface IEntityGroup
-    {
-        string Name { get; }
-    }
+    public interface IEntityGroup { }
 }
 
 namespace GameFramework.UI
 {
-    public interface IUIGroup
-    {
-        string Name { get; }
-        int Depth { get; }
-    }
+    public interface IUIGroup { }
 }
 
 namespace GameFramework.Resource
@@ -22,8 +16,6 @@ namespace GameFramework.Resource
     public enum LoadResourceStatus
     {
         Success = 0,
-        NotExist,
-        TypeError,
     }
 }
 
@@ -31,8 +23,6 @@ namespace GameFramework.Sound
 {
     public interface ISoundGroup
     {
-        string Name { get; }
         float Volume { get; set; }
-        bool Mute { get; set; }
     }
 }

@@ -9,12 +9,9 @@ namespace GameFramework.Network
 
     public interface IPacketHandler
     {
-        int Id { get; }
-        void Handle(object sender, Packet packet);
     }
 
     public interface IPacketHeader
     {
-        int PacketLength { get; }
     }
 }

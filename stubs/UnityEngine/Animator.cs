@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator (UnityEngine): plays no clips; records triggers, floats and played states for the game and tests.
+// Stand-in for Unity's Animator (UnityEngine): plays no clips; records triggers and played states for the game and tests.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,12 +14,10 @@ namespace UnityEngine
         private readonly Dictionary<int, string> m_States = new Dictionary<int, string>();
         public readonly List<string> Triggers = new List<string>();      // every SetTrigger, in order
         public readonly List<string> PlayedStates = new List<string>();  // every Play, in order
-        public readonly Dictionary<string, float> Floats = new Dictionary<string, float>();
 
         public string LastTrigger => Triggers.Count > 0 ? Triggers[Triggers.Count - 1] : null;
         public void SetTrigger(string name) => Triggers.Add(name);
-        public void SetFloat(string name, float value) => Floats[name] = value;
-        public float GetFloat(string name) => Floats.TryGetValue(name, out float v) ? v : 0;
+        public void SetFloat(string name, float value) { }
 
         // Layer -1 (Unity: the layer that has the state) makes the state current on every layer.
         public void Play(string stateName) => Play(stateName, -1);

@@ -12,7 +12,6 @@ namespace UnityEngine
         private Transform m_Transform;
         private bool m_Active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)

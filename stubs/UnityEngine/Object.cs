@@ -24,7 +24,6 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => Alive(this) ? $"{name} ({GetType().FullName})" : "null";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
         // A prefab asset builds a live copy from its JSON; a live GameObject is copied through its own prefab if it came from one.

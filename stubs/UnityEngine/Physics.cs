@@ -91,7 +91,8 @@ namespace UnityEngine
             bool hit = false;
             foreach (var c in Live(layerMask))
             {
-                if (c.bounds.IntersectRay(ray, out float d) && d <= best)
+                // As in Unity, a collider around the ray's origin (distance 0) is not hit.
+                if (c.bounds.IntersectRay(ray, out float d) && d > 0 && d <= best)
                 {
                     best = d; hit = true;
                     hitInfo = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };

@@ -24,8 +24,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => PlayerHost.Log(message?.ToString());
-        public static void LogWarning(object message) => PlayerHost.Log("Warning: " + message);
         public static void LogError(object message) => PlayerHost.Log("Error: " + message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }

@@ -8,7 +8,7 @@ namespace UnityGameFramework.Runtime
     public sealed class DataNodeComponent : GameFrameworkComponent
     {
         private static readonly char[] s_PathSplitSeparator = new char[] { '.', '/', '\\' };
-        private readonly DataNode m_Root = new DataNode("<Root>");
+        private readonly DataNode m_Root = new DataNode();
 
         public T GetData<T>(string path) where T : Variable
         {
@@ -21,7 +21,7 @@ namespace UnityGameFramework.Runtime
             GetOrAddNode(path).SetData(data);
         }
 
-        public IDataNode GetNode(string path)
+        private IDataNode GetNode(string path)
         {
             IDataNode node = m_Root;
             foreach (string name in path.Split(s_PathSplitSeparator, System.StringSplitOptions.RemoveEmptyEntries))

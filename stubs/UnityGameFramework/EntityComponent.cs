@@ -13,40 +13,19 @@ namespace UnityGameFramework.Runtime
         internal readonly List<Entity> m_Children = new List<Entity>();
 
         public int Id { get; internal set; }
-        public string EntityAssetName { get; internal set; }
         public EntityLogic Logic { get; internal set; }
     }
 
-    public abstract class EntityLogic : MonoBehaviour
+    public abstract class EntityLogic : LogicBase
     {
         private Transform m_CachedTransform;
 
         public Entity Entity { get; internal set; }
-        public string Name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public bool Available { get; private set; }
         public Transform CachedTransform { get { if (m_CachedTransform == null) m_CachedTransform = transform; return m_CachedTransform; } }
 
-        public bool Visible
-        {
-            get { return Available && gameObject.activeSelf; }
-            set { gameObject.SetActive(value); }
-        }
+        protected internal virtual void OnShow(object userData) { SetAvailable(true); }
 
-        protected internal virtual void OnInit(object userData) { }
-
-        protected internal virtual void OnShow(object userData)
-        {
-            Available = true;
-            Visible = true;
-        }
-
-        protected internal virtual void OnHide(object userData)
-        {
-            Visible = false;
-            Available = false;
-        }
-
-        protected internal virtual void OnUpdate(float elapseSeconds, float realElapseSeconds) { }
+        protected internal virtual void OnHide(object userData) { SetAvailable(false); }
     }
 
     public sealed class EntityComponent : GameFrameworkComponent
@@ -71,31 +50,19 @@ namespace UnityGameFramework.Runtime
             {
                 string errorMessage = "Can not load entity asset '" + entityAssetName + "'.";
                 GameFramework.Log.Warning(errorMessage);
-                GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntityFailureEventArgs.Create(entityId, entityLogicType, entityAssetName, errorMessage, userData));
+                GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntityFailureEventArgs.Create(errorMessage));
                 return;
             }
             GameObject instance = Instantiate(prefab, GetGroup(entityGroupName));
             Entity entity = instance.GetOrAddComponent<Entity>();
             EntityLogic logic = (EntityLogic)(instance.GetComponent(entityLogicType) ?? instance.AddComponent(entityLogicType));
             entity.Id = entityId;
-            entity.EntityAssetName = entityAssetName;
             entity.Logic = logic;
             logic.Entity = entity;
             m_Entities.Add(entity);
             logic.OnInit(userData);
             logic.OnShow(userData);
-            GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntitySuccessEventArgs.Create(entity, entityLogicType, userData));
-        }
-
-        public void HideEntity(int entityId, object userData = null)
-        {
-            Entity entity = GetEntity(entityId);
-            if (entity == null)
-            {
-                GameFramework.Log.Warning("Can not find entity '{0}'.", entityId);
-                return;
-            }
-            HideEntity(entity, userData);
+            GameEntry.GetComponent<EventComponent>().Fire(this, ShowEntitySuccessEventArgs.Create(entity, entityLogicType));
         }
 
         // Attached children are hidden first, as the child entities of a hidden entity.
@@ -172,13 +139,7 @@ namespace UnityGameFramework.Runtime
 
         private void Update()
         {
-            foreach (Entity entity in m_Entities.ToArray())
-            {
-                if (m_Entities.Contains(entity) && entity.Logic.Available)
-                {
-                    entity.Logic.OnUpdate(Time.deltaTime, Time.deltaTime);
-                }
-            }
+            LogicBase.UpdateAll(m_Entities, e => e.Logic);
         }
     }
 }

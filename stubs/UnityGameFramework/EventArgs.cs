@@ -28,48 +28,42 @@ namespace UnityGameFramework.Runtime
         public override int Id { get { return EventId; } }
         public Entity Entity { get; private set; }
         public Type EntityLogicType { get; private set; }
-        public object UserData { get; private set; }
-        public static ShowEntitySuccessEventArgs Create(Entity entity, Type entityLogicType, object userData)
+        public static ShowEntitySuccessEventArgs Create(Entity entity, Type entityLogicType)
         {
             ShowEntitySuccessEventArgs e = ReferencePool.Acquire<ShowEntitySuccessEventArgs>();
-            e.Entity = entity; e.EntityLogicType = entityLogicType; e.UserData = userData;
+            e.Entity = entity; e.EntityLogicType = entityLogicType;
             return e;
         }
-        public override void Clear() { Entity = null; EntityLogicType = null; UserData = null; }
+        public override void Clear() { Entity = null; EntityLogicType = null; }
     }
 
     public sealed class ShowEntityFailureEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(ShowEntityFailureEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public int EntityId { get; private set; }
-        public Type EntityLogicType { get; private set; }
-        public string EntityAssetName { get; private set; }
         public string ErrorMessage { get; private set; }
-        public object UserData { get; private set; }
-        public static ShowEntityFailureEventArgs Create(int entityId, Type entityLogicType, string entityAssetName, string errorMessage, object userData)
+        public static ShowEntityFailureEventArgs Create(string errorMessage)
         {
             ShowEntityFailureEventArgs e = ReferencePool.Acquire<ShowEntityFailureEventArgs>();
-            e.EntityId = entityId; e.EntityLogicType = entityLogicType; e.EntityAssetName = entityAssetName; e.ErrorMessage = errorMessage; e.UserData = userData;
+            e.ErrorMessage = errorMessage;
             return e;
         }
-        public override void Clear() { EntityId = 0; EntityLogicType = null; EntityAssetName = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { ErrorMessage = null; }
     }
 
     public sealed class LoadDataTableSuccessEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(LoadDataTableSuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public Type DataRowType { get; private set; }
         public string DataTableAssetName { get; private set; }
         public object UserData { get; private set; }
-        public static LoadDataTableSuccessEventArgs Create(Type dataRowType, string dataTableAssetName, object userData)
+        public static LoadDataTableSuccessEventArgs Create(string dataTableAssetName, object userData)
         {
             LoadDataTableSuccessEventArgs e = ReferencePool.Acquire<LoadDataTableSuccessEventArgs>();
-            e.DataRowType = dataRowType; e.DataTableAssetName = dataTableAssetName; e.UserData = userData;
+            e.DataTableAssetName = dataTableAssetName; e.UserData = userData;
             return e;
         }
-        public override void Clear() { DataRowType = null; DataTableAssetName = null; UserData = null; }
+        public override void Clear() { DataTableAssetName = null; UserData = null; }
     }
 
     public sealed class LoadDataTableFailureEventArgs : GameFramework.Event.GameEventArgs
@@ -154,34 +148,30 @@ namespace UnityGameFramework.Runtime
     {
         public static readonly int EventId = typeof(WebRequestSuccessEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public int SerialId { get; private set; }
-        public string WebRequestUri { get; private set; }
         private byte[] m_WebResponseBytes;
         public byte[] GetWebResponseBytes() { return m_WebResponseBytes; }
         public object UserData { get; private set; }
-        public static WebRequestSuccessEventArgs Create(int serialId, string webRequestUri, byte[] webResponseBytes, object userData)
+        public static WebRequestSuccessEventArgs Create(byte[] webResponseBytes, object userData)
         {
             WebRequestSuccessEventArgs e = ReferencePool.Acquire<WebRequestSuccessEventArgs>();
-            e.SerialId = serialId; e.WebRequestUri = webRequestUri; e.m_WebResponseBytes = webResponseBytes; e.UserData = userData;
+            e.m_WebResponseBytes = webResponseBytes; e.UserData = userData;
             return e;
         }
-        public override void Clear() { SerialId = 0; WebRequestUri = null; m_WebResponseBytes = null; UserData = null; }
+        public override void Clear() { m_WebResponseBytes = null; UserData = null; }
     }
 
     public sealed class WebRequestFailureEventArgs : GameFramework.Event.GameEventArgs
     {
         public static readonly int EventId = typeof(WebRequestFailureEventArgs).GetHashCode();
         public override int Id { get { return EventId; } }
-        public int SerialId { get; private set; }
-        public string WebRequestUri { get; private set; }
         public string ErrorMessage { get; private set; }
         public object UserData { get; private set; }
-        public static WebRequestFailureEventArgs Create(int serialId, string webRequestUri, string errorMessage, object userData)
+        public static WebRequestFailureEventArgs Create(string errorMessage, object userData)
         {
             WebRequestFailureEventArgs e = ReferencePool.Acquire<WebRequestFailureEventArgs>();
-            e.SerialId = serialId; e.WebRequestUri = webRequestUri; e.ErrorMessage = errorMessage; e.UserData = userData;
+            e.ErrorMessage = errorMessage; e.UserData = userData;
             return e;
         }
-        public override void Clear() { SerialId = 0; WebRequestUri = null; ErrorMessage = null; UserData = null; }
+        public override void Clear() { ErrorMessage = null; UserData = null; }
     }
 }

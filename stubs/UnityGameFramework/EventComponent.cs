@@ -12,12 +12,6 @@ namespace UnityGameFramework.Runtime
         private readonly Dictionary<int, List<EventHandler<global::GameEventArgs>>> m_Handlers = new Dictionary<int, List<EventHandler<global::GameEventArgs>>>();
         private readonly Queue<KeyValuePair<object, global::GameEventArgs>> m_Events = new Queue<KeyValuePair<object, global::GameEventArgs>>();
 
-        public bool Check(int id, EventHandler<global::GameEventArgs> handler)
-        {
-            List<EventHandler<global::GameEventArgs>> handlers;
-            return m_Handlers.TryGetValue(id, out handlers) && handlers.Contains(handler);
-        }
-
         public void Subscribe(int id, EventHandler<global::GameEventArgs> handler)
         {
             List<EventHandler<global::GameEventArgs>> handlers;

@@ -1,5 +1,6 @@
 // Stand-in for Game Framework's Unity entry (UnityGameFramework.Runtime.GameEntry, GameFrameworkComponent): the
-// registry the components join in Awake; it and the reference pool clear on PlayerHost.Resetting.
+// registry the components join in Awake; it and the reference pool clear on PlayerHost.Resetting. Also the small
+// components, extensions and helpers the other components share (LogicBase: what EntityLogic and UIFormLogic share).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -94,6 +95,35 @@ namespace UnityGameFramework.Runtime
         public VarInt(int value) { Value = value; }
         public static implicit operator VarInt(int value) { return new VarInt(value); }
         public static implicit operator int(VarInt value) { return value.Value; }
+    }
+
+    // What entity and UI form logics share: Available (and the gameObject active) while shown or open, OnInit once,
+    // OnUpdate every frame while available.
+    public abstract class LogicBase : MonoBehaviour
+    {
+        public bool Available { get; private set; }
+
+        protected internal virtual void OnInit(object userData) { }
+
+        protected internal virtual void OnUpdate(float elapseSeconds, float realElapseSeconds) { }
+
+        internal void SetAvailable(bool available)
+        {
+            Available = available;
+            gameObject.SetActive(available);
+        }
+
+        // Calls OnUpdate of each available logic still in the list (callbacks may change it).
+        internal static void UpdateAll<T>(List<T> items, System.Func<T, LogicBase> logicOf)
+        {
+            foreach (T item in items.ToArray())
+            {
+                if (items.Contains(item) && logicOf(item).Available)
+                {
+                    logicOf(item).OnUpdate(Time.deltaTime, Time.deltaTime);
+                }
+            }
+        }
     }
 
     // Work queued now and run in a later Update of the owning component (as an asynchronous load would finish).

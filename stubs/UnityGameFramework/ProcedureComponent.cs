@@ -16,11 +16,11 @@ namespace UnityGameFramework.Runtime
         [SerializeField]
         private string m_EntranceProcedureTypeName = null;
 
-        private ProcedureManager m_ProcedureManager;
+        private Fsm<IProcedureManager> m_Fsm;
         private System.Type m_EntranceProcedureType;
         private bool m_Started;
 
-        public ProcedureBase CurrentProcedure { get { return m_ProcedureManager == null ? null : m_ProcedureManager.CurrentProcedure; } }
+        public ProcedureBase CurrentProcedure { get { return m_Fsm == null ? null : (ProcedureBase)m_Fsm.CurrentState; } }
 
         private void Start()
         {
@@ -36,8 +36,7 @@ namespace UnityGameFramework.Runtime
                 procedures.Add((ProcedureBase)System.Activator.CreateInstance(type));
             }
             m_EntranceProcedureType = TypeFinder.Find(m_EntranceProcedureTypeName);
-            m_ProcedureManager = new ProcedureManager();
-            m_ProcedureManager.Fsm = new Fsm<IProcedureManager>(m_ProcedureManager, procedures);
+            m_Fsm = new Fsm<IProcedureManager>(procedures);
         }
 
         private void Update()
@@ -45,16 +44,10 @@ namespace UnityGameFramework.Runtime
             if (!m_Started)
             {
                 m_Started = true;
-                m_ProcedureManager.Fsm.Start(m_EntranceProcedureType);
+                m_Fsm.Start(m_EntranceProcedureType);
                 return;
             }
-            m_ProcedureManager.Fsm.Update(Time.deltaTime, Time.deltaTime);
-        }
-
-        private sealed class ProcedureManager : IProcedureManager
-        {
-            public Fsm<IProcedureManager> Fsm;
-            public ProcedureBase CurrentProcedure { get { return (ProcedureBase)Fsm.CurrentState; } }
+            m_Fsm.Update(Time.deltaTime, Time.deltaTime);
         }
     }
 }

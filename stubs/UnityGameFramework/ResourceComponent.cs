@@ -1,34 +1,25 @@
 // Stand-in for Game Framework's resource component (UnityGameFramework.Runtime.ResourceComponent, LoadAssetCallbacks):
-// an asset is loaded from Assets/ through the engine host on a later frame and handed to the callbacks.
-using System.IO;
-using GameFramework.Resource;
+// an asset is loaded from Assets/ through the engine host on a later frame and handed to the success callback; a
+// missing asset only logs a warning (the game passes no failure callback).
 using UnityEngine;
 
 namespace UnityGameFramework.Runtime
 {
     public delegate void LoadAssetSuccessCallback(string assetName, object asset, float duration, object userData);
-    public delegate void LoadAssetFailureCallback(string assetName, LoadResourceStatus status, string errorMessage, object userData);
 
     public sealed class LoadAssetCallbacks
     {
-        public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback, LoadAssetFailureCallback loadAssetFailureCallback = null)
+        public LoadAssetCallbacks(LoadAssetSuccessCallback loadAssetSuccessCallback)
         {
             LoadAssetSuccessCallback = loadAssetSuccessCallback;
-            LoadAssetFailureCallback = loadAssetFailureCallback;
         }
 
         public LoadAssetSuccessCallback LoadAssetSuccessCallback { get; private set; }
-        public LoadAssetFailureCallback LoadAssetFailureCallback { get; private set; }
     }
 
     public sealed class ResourceComponent : GameFrameworkComponent
     {
         private readonly LaterFrame m_Loads = new LaterFrame();
-
-        public bool HasAsset(string assetName)
-        {
-            return File.Exists(Path.Combine(PlayerHost.AssetRoot, assetName));
-        }
 
         public void LoadAsset(string assetName, LoadAssetCallbacks loadAssetCallbacks, object userData = null)
         {
@@ -38,12 +29,7 @@ namespace UnityGameFramework.Runtime
                 Object asset = PlayerHost.LoadAsset(assetName);
                 if (asset == null)
                 {
-                    string errorMessage = "Can not load asset '" + assetName + "'.";
-                    GameFramework.Log.Warning(errorMessage);
-                    if (loadAssetCallbacks.LoadAssetFailureCallback != null)
-                    {
-                        loadAssetCallbacks.LoadAssetFailureCallback(assetName, LoadResourceStatus.NotExist, errorMessage, userData);
-                    }
+                    GameFramework.Log.Warning("Can not load asset '{0}'.", assetName);
                     return;
                 }
                 loadAssetCallbacks.LoadAssetSuccessCallback(assetName, asset, Time.time - startTime, userData);

@@ -22,25 +22,17 @@ namespace UnityGameFramework.Runtime
             }
         }
 
-        public bool Save()
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(m_FilePath));
-            File.WriteAllText(m_FilePath, GameFramework.Utility.Json.ToJson(m_Settings));
-            return true;
-        }
-
-        public bool HasSetting(string settingName) { return m_Settings.ContainsKey(settingName); }
-
-        public string GetString(string settingName, string defaultValue = null)
+        private string GetString(string settingName)
         {
             string value;
-            return m_Settings.TryGetValue(settingName, out value) ? value : defaultValue;
+            return m_Settings.TryGetValue(settingName, out value) ? value : null;
         }
 
-        public void SetString(string settingName, string value)
+        private void SetString(string settingName, string value)
         {
             m_Settings[settingName] = value;
-            Save();
+            Directory.CreateDirectory(Path.GetDirectoryName(m_FilePath));
+            File.WriteAllText(m_FilePath, GameFramework.Utility.Json.ToJson(m_Settings));
         }
 
         public bool GetBool(string settingName, bool defaultValue = false)

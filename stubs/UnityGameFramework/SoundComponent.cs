@@ -26,7 +26,7 @@ namespace UnityGameFramework.Runtime
             SoundGroup soundGroup;
             if (!m_SoundGroups.TryGetValue(soundGroupName, out soundGroup))
             {
-                m_SoundGroups.Add(soundGroupName, soundGroup = new SoundGroup(soundGroupName));
+                m_SoundGroups.Add(soundGroupName, soundGroup = new SoundGroup());
             }
             return soundGroup;
         }
@@ -38,11 +38,10 @@ namespace UnityGameFramework.Runtime
                 GameFramework.Log.Warning("Can not load sound '{0}'.", soundAssetName);
                 return 0;
             }
-            ISoundGroup soundGroup = GetSoundGroup(soundGroupName);
             int serialId = ++m_Serial;
             m_PlayingSounds.Add(serialId, soundAssetName);
-            PlayerHost.Log(string.Format("Sound {0}: {1}{2}{3}", soundGroupName, soundAssetName,
-                playSoundParams != null && playSoundParams.Loop ? " (loop)" : string.Empty, soundGroup.Mute ? " (muted)" : string.Empty));
+            PlayerHost.Log(string.Format("Sound {0}: {1}{2}", soundGroupName, soundAssetName,
+                playSoundParams != null && playSoundParams.Loop ? " (loop)" : string.Empty));
             return serialId;
         }
 
@@ -60,10 +59,8 @@ namespace UnityGameFramework.Runtime
 
         private sealed class SoundGroup : ISoundGroup
         {
-            public SoundGroup(string name) { Name = name; Volume = 1f; }
-            public string Name { get; private set; }
+            public SoundGroup() { Volume = 1f; }
             public float Volume { get; set; }
-            public bool Mute { get; set; }
         }
     }
 }

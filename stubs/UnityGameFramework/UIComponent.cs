@@ -4,49 +4,23 @@
 // OpenUIFormSuccessEventArgs;
 // CloseUIForm calls OnClose; open forms get OnUpdate every frame.
 using System.Collections.Generic;
-using GameFramework.UI;
 using UnityEngine;
 
 namespace UnityGameFramework.Runtime
 {
     public sealed class UIForm : MonoBehaviour
     {
-        public int SerialId { get; internal set; }
         public string UIFormAssetName { get; internal set; }
-        public IUIGroup UIGroup { get; internal set; }
         public UIFormLogic Logic { get; internal set; }
     }
 
-    public abstract class UIFormLogic : MonoBehaviour
+    public abstract class UIFormLogic : LogicBase
     {
-        private Transform m_CachedTransform;
-
         public UIForm UIForm { get; internal set; }
-        public string Name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public bool Available { get; private set; }
-        public Transform CachedTransform { get { if (m_CachedTransform == null) m_CachedTransform = transform; return m_CachedTransform; } }
 
-        public bool Visible
-        {
-            get { return Available && gameObject.activeSelf; }
-            set { gameObject.SetActive(value); }
-        }
+        protected internal virtual void OnOpen(object userData) { SetAvailable(true); }
 
-        protected internal virtual void OnInit(object userData) { }
-
-        protected internal virtual void OnOpen(object userData)
-        {
-            Available = true;
-            Visible = true;
-        }
-
-        protected internal virtual void OnClose(object userData)
-        {
-            Visible = false;
-            Available = false;
-        }
-
-        protected internal virtual void OnUpdate(float elapseSeconds, float realElapseSeconds) { }
+        protected internal virtual void OnClose(object userData) { SetAvailable(false); }
     }
 
     public abstract class UIGroupHelperBase : MonoBehaviour
@@ -80,12 +54,6 @@ namespace UnityGameFramework.Runtime
             }
         }
 
-        public bool HasUIForm(string uiFormAssetName) { return GetUIForm(uiFormAssetName) != null; }
-
-        public UIForm GetUIForm(int serialId) { return m_OpenForms.Find(f => f.SerialId == serialId); }
-
-        public UIForm GetUIForm(string uiFormAssetName) { return m_OpenForms.Find(f => f.UIFormAssetName == uiFormAssetName); }
-
         // A closed instance of the asset opens at once; otherwise the prefab loads and opens on a later frame, as an
         // asynchronous asset load would.
         public int OpenUIForm(string uiFormAssetName, string uiGroupName, object userData = null)
@@ -97,7 +65,7 @@ namespace UnityGameFramework.Runtime
             {
                 m_ClosedForms.Remove(uiForm);
                 uiForm.transform.SetParent(group.Helper.transform, false);
-                Open(uiForm, serialId, group, false, userData);
+                Open(uiForm, false, userData);
                 return serialId;
             }
             m_Loads.Add(() =>
@@ -113,15 +81,13 @@ namespace UnityGameFramework.Runtime
                 uiForm.UIFormAssetName = uiFormAssetName;
                 uiForm.Logic = instance.GetComponent<UIFormLogic>();
                 uiForm.Logic.UIForm = uiForm;
-                Open(uiForm, serialId, group, true, userData);
+                Open(uiForm, true, userData);
             });
             return serialId;
         }
 
-        private void Open(UIForm uiForm, int serialId, UIGroup group, bool isNewInstance, object userData)
+        private void Open(UIForm uiForm, bool isNewInstance, object userData)
         {
-            uiForm.SerialId = serialId;
-            uiForm.UIGroup = group;
             m_OpenForms.Add(uiForm);
             if (isNewInstance)
             {
@@ -129,17 +95,6 @@ namespace UnityGameFramework.Runtime
             }
             uiForm.Logic.OnOpen(userData);
             GameEntry.GetComponent<EventComponent>().Fire(this, OpenUIFormSuccessEventArgs.Create(uiForm, userData));
-        }
-
-        public void CloseUIForm(int serialId, object userData = null)
-        {
-            UIForm uiForm = GetUIForm(serialId);
-            if (uiForm == null)
-            {
-                GameFramework.Log.Warning("Can not find UI form '{0}'.", serialId);
-                return;
-            }
-            CloseUIForm(uiForm, userData);
         }
 
         public void CloseUIForm(UIForm uiForm, object userData = null)
@@ -177,16 +132,10 @@ namespace UnityGameFramework.Runtime
         private void Update()
         {
             m_Loads.Run();
-            foreach (UIForm uiForm in m_OpenForms.ToArray())
-            {
-                if (m_OpenForms.Contains(uiForm) && uiForm.Logic.Available)
-                {
-                    uiForm.Logic.OnUpdate(Time.deltaTime, Time.deltaTime);
-                }
-            }
+            LogicBase.UpdateAll(m_OpenForms, f => f.Logic);
         }
 
-        private sealed class UIGroup : IUIGroup
+        private sealed class UIGroup
         {
             public UIGroup(string name, int depth, UIGroupHelperBase helper)
             {

@@ -14,11 +14,9 @@ namespace UnityGameFramework.Runtime
         private static readonly HttpClient s_HttpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(3) };
         private readonly ConcurrentQueue<Action> m_Results = new ConcurrentQueue<Action>();
         private readonly List<Task> m_Requests = new List<Task>();
-        private int m_Serial;
 
-        public int AddWebRequest(string webRequestUri, object userData = null)
+        public void AddWebRequest(string webRequestUri, object userData = null)
         {
-            int serialId = ++m_Serial;
             m_Requests.Add(Task.Run(async () =>
             {
                 string errorMessage;
@@ -29,7 +27,7 @@ namespace UnityGameFramework.Runtime
                         byte[] bytes = await response.Content.ReadAsByteArrayAsync();
                         if (response.IsSuccessStatusCode)
                         {
-                            m_Results.Enqueue(() => Fire(WebRequestSuccessEventArgs.Create(serialId, webRequestUri, bytes, userData)));
+                            m_Results.Enqueue(() => Fire(WebRequestSuccessEventArgs.Create(bytes, userData)));
                             return;
                         }
                         errorMessage = "HTTP " + (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -42,10 +40,9 @@ namespace UnityGameFramework.Runtime
                 m_Results.Enqueue(() =>
                 {
                     GameFramework.Log.Warning("Web request '{0}' failure: {1}", webRequestUri, errorMessage);
-                    Fire(WebRequestFailureEventArgs.Create(serialId, webRequestUri, errorMessage, userData));
+                    Fire(WebRequestFailureEventArgs.Create(errorMessage, userData));
                 });
             }));
-            return serialId;
         }
 
         private void Fire(GameFramework.Event.GameEventArgs e)
