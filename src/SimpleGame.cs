@@ -212,6 +212,7 @@ namespace DeformedSteelSpider
             GenerateBossByType(level.Boss10002Count, 10008, true);
             GenerateBossByType(level.Boss10003Count, 10009, true);
             GenerateBossByType(level.Boss10004Count, 10010 ,true);
+            GenerateAircraftByType(level.AircraftCount, 10011);
         }
     }
 }

@@ -233,9 +233,8 @@ namespace DeformedSteelSpider.Tests
         {
             using (var s = new GameSession())
             {
-                Player p = StartLevel(s);
-                Aircraft a = Show<Aircraft>(id => GameEntry.Entity.ShowAircraft(new AircraftData(id,
-                    GameEntry.DataTable.GetDataTable<DRMonster>().GetDataRow(10011)) { Position = BornPointUtility.GetRandomFlyPoint() }));
+                Player p = StartLevel(s, 3);
+                Aircraft a = Object.FindObjectsOfType<Aircraft>().Single();
                 for (int i = 0; i < 30; i++)
                 {
                     s.Wait(0.1f);
