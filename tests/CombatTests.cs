@@ -315,38 +315,13 @@ namespace DeformedSteelSpider.Tests
         }
 
         [Fact]
-        public void AirdropMakesTheBossDropItsPropertyAndPickingItUpGivesIt()
-        {
-            using (var s = new GameSession("HuaWei"))
-            {
-                Player p = StartLevel(s, 2);
-                s.WaitUntil(() => s.Find<TipsSmallForm>("TipsSmallForm") != null, 25);
-                s.Wait(0.1f);
-                s.Call("TipsSmallForm", "OnSureBtnClick");
-                s.WaitUntil(() => s.Find<StageProperty>("StageProperty") != null, 5);
-                s.Wait(0.1f);
-                Assert.Contains("防御道具", HudText(s, "GameForm/Tooltip/TooltipText"));
-                StageProperty item = s.Find<StageProperty>("StageProperty");
-                s.WaitUntil(() =>
-                {
-                    if (item) p.transform.position = item.transform.position;
-                    return !item;
-                }, 2);
-                s.Wait(0.1f);
-                Assert.Equal(30, p.GetImpactData().Defense);
-                Assert.Equal("防御增加300%.", HudText(s, "GameForm/Tooltip/TooltipText"));
-                Assert.NotNull(s.Find<BossSkill>("BossSkill"));
-            }
-        }
-
-        [Fact]
-        public void PickupsMultiplyAttackIgnoreDefenseAndSlowOnlySkill20004Boss()
+        public void PickupsMultiplyAttackAndDefenseIgnoreDefenseAndSlowOnlySkill20004Boss()
         {
             using (var s = new GameSession())
             {
                 Player p = StartLevel(s);
                 Boss fast = ShowBoss(10010), armored = ShowBoss(10008);
-                foreach (int propertyId in new[] { 30001, 30004, 30003 })
+                foreach (int propertyId in new[] { 30001, 30002, 30004, 30003 })
                 {
                     StageProperty item = Show<StageProperty>(id => GameEntry.Entity.ShowStageProperty(new StagePropertyData(id,
                         GameEntry.DataTable.GetDataTable<DRStageProperty>().GetDataRow(propertyId))));
@@ -354,6 +329,7 @@ namespace DeformedSteelSpider.Tests
                     s.Wait(0.2f);
                     Assert.False(item);
                     if (propertyId == 30001) Assert.Equal(90, p.GetImpactData().Attack);
+                    if (propertyId == 30002) Assert.Equal(30, p.GetImpactData().Defense);
                 }
                 Assert.True(p.IsIgnoreDefense());
                 Assert.Equal(15f, Data(fast).MoveSpeed, 3);

@@ -61,7 +61,7 @@ namespace DeformedSteelSpider.Tests
                 using (var s = new GameSession("HuaWei"))
                 {
                     OpenMenu(s);
-                    Assert.True(s.Logged("http://localhost:18080/update.html"));
+                    Assert.True(s.Logged("Application.OpenURL http://localhost:18080/update.html"));
                     Assert.False(s.Logged("Check version failure"));
                     Assert.Equal("TitleSpaceTravel", s.Find<Image>("MenuForm/Title").sprite.name);
                 }

@@ -56,7 +56,7 @@ namespace UnityPlayer
             return path;
         }
 
-        // The open UI forms with their active texts, then the shown entities with their positions.
+        // The open UI forms with their active texts and sprites, then the shown entities with their positions, facing, skin texture and last animator trigger.
         private static string Show()
         {
             var sb = new StringBuilder();
@@ -67,10 +67,16 @@ namespace UnityPlayer
                 sb.AppendLine("  " + form.name);
                 foreach (var text in form.GetComponentsInChildren<Text>())
                     if (text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"    {PathUnder(form.transform, text.transform)}: {text.text.Replace("\n", " ")}");
+                foreach (var image in form.GetComponentsInChildren<Image>())
+                    if (image.enabled && image.sprite != null) sb.AppendLine($"    {PathUnder(form.transform, image.transform)}: [{image.sprite.name}]");
             }
             sb.AppendLine("Entities:");
             foreach (var entity in Object.FindObjectsOfType<UnityGameFramework.Runtime.Entity>())
-                sb.AppendLine($"  {entity.name} Id={entity.Id} at {entity.transform.position}");
+            {
+                Texture skin = entity.GetComponentInChildren<Renderer>()?.material.GetTexture("_MainTex");
+                string trigger = entity.GetComponentInChildren<Animator>()?.LastTrigger;
+                sb.AppendLine($"  {entity.name} Id={entity.Id} at {entity.transform.position} facing {entity.transform.forward}" + (skin != null ? $" skin {skin.name}" : "") + (trigger != null ? $" trigger {trigger}" : ""));
+            }
             return sb.ToString().TrimEnd();
         }
     }
