@@ -101,8 +101,8 @@ namespace DeformedSteelSpider
 
         protected override bool HitCollider()
         {
-            return Physics.Raycast(CachedTransform.position + Vector3.up * 0.05f, CachedTransform.forward * 5f,
-                Constant.Layer.BuildingLayer);
+            return Physics.Raycast(CachedTransform.position + Vector3.up * 0.05f, CachedTransform.forward, 5f,
+                1 << Constant.Layer.BuildingLayer);
         }
 
         protected override void OnDead(Entity attacker)

@@ -180,8 +180,8 @@ namespace DeformedSteelSpider
             Debug.DrawRay(CachedTransform.position, (CachedTransform.forward + new Vector3(0, 0.3f, 0)) * 0.8f * 2f, Color.red);
             // Casts forward and slightly upward over a length of 1.6 to detect buildings in front
             // of the Boss.
-            return Physics.Raycast(CachedTransform.position, (CachedTransform.forward + new Vector3(0, 0.3f, 0)) * 0.8f * 2f,
-                Constant.Layer.BuildingLayer);
+            return Physics.Raycast(CachedTransform.position, CachedTransform.forward + new Vector3(0, 0.3f, 0), 0.8f * 2f,
+                1 << Constant.Layer.BuildingLayer);
         }
     }
 }

@@ -97,6 +97,11 @@ namespace DeformedSteelSpider
             //释放ProcedureMenu对象实例，防止内存泄漏
             procedureMenu = null;
             GameEntry.Event.Unsubscribe(OpenUIFormSuccessEventArgs.EventId, OnOpenUiFormSuccess);
+            // A video still pending must not unlock into a closed menu.
+            if (GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
+            {
+                GameEntry.Event.Unsubscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            }
         }
 
         /// <summary>
@@ -111,9 +116,19 @@ namespace DeformedSteelSpider
 
         public void OnSurvivalGameBtnClick()
         {
+            // Players who have unlocked survival go straight in, without the video.
+            if (IsUnlockSurvivalGame())
+            {
+                EnterSurvivalGame();
+                return;
+            }
             GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
-            // This handler is removed only in EnterSurvivalGame.
-            GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            // This handler is removed in EnterSurvivalGame, or in OnClose. It is subscribed once
+            // however often the video is asked for.
+            if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
+            {
+                GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            }
         }
 
         private void OnUnlockSurvivalGame(object sender, GameEventArgs e)
@@ -182,7 +197,10 @@ namespace DeformedSteelSpider
         {
             PlayUISound(1);
             GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
-            GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
+            {
+                GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            }
             _tips.SetActive(false);
         }
 
@@ -214,9 +232,13 @@ namespace DeformedSteelSpider
 
             UnityAction action1 = () =>
             {
-                // The confirm action plays the unlock video and hides the tips. The cancel action
-                // is null.
+                // The confirm action plays the unlock video, listens for the unlock and hides the
+                // tips. The cancel action is null.
                 GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
+                if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
+                {
+                    GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+                }
                 _tips.SetActive(false);
             };
 

@@ -175,7 +175,7 @@ namespace DeformedSteelSpider
                 BodyMeshRenderers[i] = bodyMeshRenderers[i].GetComponent<SkinnedMeshRenderer>();
             }
 
-            ray = new Ray(sighTransform.position, sightEndTransform.position);
+            ray = new Ray(sighTransform.position, sightEndTransform.position - sighTransform.position);
 
             EnabledPlayerEngine(false);
 
@@ -266,7 +266,7 @@ namespace DeformedSteelSpider
             else//如果没有处于战具变形状态
             {
                 ray.origin = sighTransform.position;
-                ray.direction = sightEndTransform.position;
+                ray.direction = sightEndTransform.position - sighTransform.position;
                 if (Physics.Raycast(ray, out hit, 1000, 1 << Constant.Layer.MonsterLayer))
                 {
                     BornPointUtility.SetSightPoint(hit.collider.transform.position);
@@ -878,8 +878,8 @@ namespace DeformedSteelSpider
 
         IEnumerator WaitToDie()
         {
-            // Waits until the character lands before ending the game, and clears the fly flag each
-            // frame if the jump button exists.
+            // Waits until the character lands before hiding it (the game over was fired at death),
+            // and clears the fly flag each frame if the jump button exists.
             while (!IsGrounded())
             {
                 if (jumpBtn != null)
@@ -893,7 +893,6 @@ namespace DeformedSteelSpider
             characterController.enabled = false;
 
             yield return new WaitForSeconds(0.1f);
-            GameEntry.Event.Fire(this, ReferencePool.Acquire<GameOverEventArgs>());
             HideEntitySafe();
         }
 

@@ -125,7 +125,7 @@ namespace DeformedSteelSpider
             }
             else
             {
-                GameFramework.Log.Warning("{0}的【已装备】图标不存在.");
+                GameFramework.Log.Warning("{0}的【已装备】图标不存在.", _itemId);
             }
         }
 

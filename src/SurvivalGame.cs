@@ -29,6 +29,11 @@ namespace DeformedSteelSpider
         public override void Update(float elapseSeconds, float realElapseSeconds)
         {
             base.Update(elapseSeconds, realElapseSeconds);
+            //玩家显示、读取关卡数据之前，怪物总数量和"EnemyCount"数据结点都还没有
+            if (currentTotalMonsterCount <= 0)
+            {
+                return;
+            }
 
             currentMonsterCount = (int)GameEntry.DataNode.GetData<VarInt>("EnemyCount");
 

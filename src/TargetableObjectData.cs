@@ -87,14 +87,14 @@ namespace DeformedSteelSpider
         }
         public int AttackPower
         {
-            get;
-            set;
+            get { return _attackPower; }
+            set { _attackPower = value; }
         }
 
         public int Defense
         {
-            get;
-            set;
+            get { return _defense; }
+            set { _defense = value; }
         }
     }
 }

@@ -46,6 +46,18 @@ namespace DeformedSteelSpider.Tests
             target.transform.position = p.transform.position + p.transform.forward * distance - Vector3.up * p.transform.position.y;
         }
 
+        // The monster's building check, facing +z, with one wall of that layer at that distance ahead.
+        private static bool SeesWallAhead(MonsterBase m, float distance, int layer)
+        {
+            m.transform.rotation = Quaternion.identity;
+            var wall = new GameObject("Wall") { layer = layer };
+            wall.transform.position = m.transform.position + m.transform.forward * distance;
+            wall.AddComponent<BoxCollider>().size = new Vector3(6, 6, 0.5f);
+            bool seen = (bool)typeof(MonsterBase).GetMethod("HitCollider", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m, null);
+            wall.SetActive(false);
+            return seen;
+        }
+
         private static AbsMonsterData Data(MonsterBase m) =>
             (AbsMonsterData)typeof(MonsterBase).GetProperty("MonsterData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m);
 
@@ -126,6 +138,14 @@ namespace DeformedSteelSpider.Tests
                 Assert.Equal("Skill3", model.LastTrigger);
 
                 Monster m = OnlyMonster();
+                // The sight ray runs from SightStart towards SightEnd and stops at the first monster.
+                p.transform.position = new Vector3(40, 0.375f, 0);
+                p.transform.rotation = Quaternion.identity;
+                s.Find<Transform>("Player/SightStart").localPosition = Vector3.up;
+                s.Find<Transform>("Player/SightEnd").localPosition = new Vector3(0, 1, 30);
+                PlaceAhead(p, m, 10);
+                s.Wait(0.05f);
+                Assert.InRange(Vector3.Distance(BornPointUtility.SightPoint, m.transform.position), 0f, 0.5f);
                 PlaceAhead(p, m, 1.5f);
                 ImpactData before = m.GetImpactData();
                 s.Call("Player/Model", "Check4Hit");
@@ -166,10 +186,16 @@ namespace DeformedSteelSpider.Tests
                 Assert.Equal(hp, p.GetImpactData().HP);
                 Assert.Equal("生命：" + hp + "/300", HudText(s, "GameForm/HpText"));
 
+                int gameOvers = 0;
+                GameEntry.Event.Subscribe(GameOverEventArgs.EventId, (sender, e) => gameOvers++);
                 p.ApplyDamage(m, 1000);
                 s.Wait(1);
                 Assert.Equal("闯关失败", HudText(s, "GameForm/ResultPanel/ResultText"));
                 Assert.Equal("生命：0/300", HudText(s, "GameForm/HpText"));
+                // The game ends once; the body is hidden after it lands.
+                s.WaitUntil(() => s.Find<Player>("Player") == null, 5);
+                s.Wait(0.1f);
+                Assert.Equal(1, gameOvers);
             }
         }
 
@@ -241,6 +267,10 @@ namespace DeformedSteelSpider.Tests
                     Assert.InRange(a.transform.position.y, 40f, 60f);
                 }
                 Assert.Equal("SkyMonster", a.tag);
+                // Only a building within 5 ahead turns it.
+                Assert.True(SeesWallAhead(a, 3, Constant.Layer.BuildingLayer));
+                Assert.False(SeesWallAhead(a, 8, Constant.Layer.BuildingLayer));
+                Assert.False(SeesWallAhead(a, 3, Constant.Layer.MonsterLayer));
 
                 p.transform.position = a.transform.position - new Vector3(0, 0, 10);
                 p.transform.LookAt(a.transform.position);
@@ -311,6 +341,11 @@ namespace DeformedSteelSpider.Tests
                     }
                 }
                 Assert.True(s.Logged("Sound Sound: Assets/GameMain/Sounds/14.wav"));
+                // A boss sees only a building, and only within 1.6 ahead and slightly up.
+                bosses[0].transform.position = new Vector3(100, 0, 100);
+                Assert.True(SeesWallAhead(bosses[0], 1, Constant.Layer.BuildingLayer));
+                Assert.False(SeesWallAhead(bosses[0], 4, Constant.Layer.BuildingLayer));
+                Assert.False(SeesWallAhead(bosses[0], 1, Constant.Layer.MonsterLayer));
             }
         }
 

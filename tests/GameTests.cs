@@ -161,7 +161,11 @@ namespace DeformedSteelSpider.Tests
             {
                 s.WaitUntil(() => s.Find<MenuForm>("MenuForm") != null);
                 s.Call("MenuForm", "OnSurvivalGameBtnClick");
-                s.WaitUntil(() => Game() is SurvivalGame && Game().gameLevelTime > 0);
+                // A frame before the player is shown (entities may take frames to load) spawns nothing.
+                s.WaitUntil(() => Game() is SurvivalGame);
+                Game().Update(0.1f, 0.1f);
+                Assert.Empty(Shown<MonsterBase>());
+                s.WaitUntil(() => Game().gameLevelTime > 0);
                 s.Wait(0.1f);
                 Assert.Equal(8, Shown<MonsterBase>().Length);
                 Assert.Equal("剩余敌人：8", Text(s, "EnemyCountText"));

@@ -112,8 +112,12 @@ namespace DeformedSteelSpider.Tests
                 OpenMenu(s);
                 Assert.True(Active("MenuForm/Tips"));
                 Assert.True(Active("MenuForm/MoreGameBtn"));
+                // A second tap before the video comes back listens for the one unlock once.
+                s.Call("MenuForm", "OnSurvivalGameBtnClick");
                 s.Call("MenuForm", "OnSurvivalGameBtnClick");
                 s.WaitUntil(() => InProcedure<ProcedureMain>());
+                s.Wait(0.2f);
+                Assert.False(s.Logged("Exception"));
                 Assert.True(GameEntry.Setting.GetBool("Setting.IsUnlock", false));
                 Assert.Equal((int)GameMode.Survival, GameEntry.DataNode.GetData<VarInt>("GameMode").Value);
             }
@@ -121,6 +125,9 @@ namespace DeformedSteelSpider.Tests
             {
                 OpenMenu(s);
                 Assert.False(Active("MenuForm/Tips"));
+                s.Call("MenuForm", "OnSurvivalGameBtnClick");
+                s.WaitUntil(() => InProcedure<ProcedureMain>());
+                Assert.False(s.Logged("rewarded video shown"));
             }
         }
 
@@ -150,7 +157,8 @@ namespace DeformedSteelSpider.Tests
                 s.Call("TipsForm", "OnSureBtnClick");
                 s.WaitUntil(() => GameEntry.Setting.GetBool("Setting.IsUnlock", false));
                 Assert.False(Active("TipsForm"));
-                Assert.True(InProcedure<ProcedureMenu>());
+                s.WaitUntil(() => InProcedure<ProcedureMain>());
+                Assert.Equal((int)GameMode.Survival, GameEntry.DataNode.GetData<VarInt>("GameMode").Value);
             }
         }
 
@@ -165,6 +173,8 @@ namespace DeformedSteelSpider.Tests
                 Assert.False(Active("MenuForm"));
                 s.Call("LevelForm", "OnBackBtnClick");
                 OpenMenu(s);
+                // The survival video still pending when the menu closes unlocks without entering survival.
+                s.Call("MenuForm", "OnSurvivalGameBtnClick");
                 s.Call("MenuForm", "OnStartGameBtnClick");
                 s.WaitUntil(() => s.Find<LevelForm>("LevelForm") != null);
                 s.Call("LevelForm", "OnLevelBtnClick", "2");
@@ -172,6 +182,9 @@ namespace DeformedSteelSpider.Tests
                 ProcedureMain main = (ProcedureMain)GameEntry.Procedure.CurrentProcedure;
                 Assert.IsType<SimpleGame>(main.CurrentGame);
                 Assert.Equal(2, main.CurrentGame.CurrentLevel);
+                s.Wait(0.2f);
+                Assert.True(GameEntry.Setting.GetBool("Setting.IsUnlock", false));
+                Assert.False(s.Logged("Exception"));
             }
         }
 

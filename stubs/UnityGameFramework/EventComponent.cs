@@ -1,6 +1,6 @@
 // Stand-in for Game Framework's event component (UnityGameFramework.Runtime.EventComponent): handlers by event id;
 // Fire queues to the next Update, FireNow dispatches at once; the args go back to the ReferencePool afterwards.
-// A handler unsubscribed while an event is dispatched is not called for it.
+// A handler unsubscribed while an event is dispatched is not called for it; one subscribed twice to an id throws.
 using System;
 using System.Collections.Generic;
 using GameFramework;
@@ -19,6 +19,10 @@ namespace UnityGameFramework.Runtime
             {
                 m_Handlers.Add(id, handlers = new List<EventHandler<global::GameEventArgs>>());
             }
+            if (handlers.Contains(handler))
+            {
+                throw new InvalidOperationException(string.Format("Event '{0}' not allow duplicate handler.", id));
+            }
             handlers.Add(handler);
         }
 
@@ -29,6 +33,12 @@ namespace UnityGameFramework.Runtime
             {
                 handlers.Remove(handler);
             }
+        }
+
+        public bool Check(int id, EventHandler<global::GameEventArgs> handler)
+        {
+            List<EventHandler<global::GameEventArgs>> handlers;
+            return m_Handlers.TryGetValue(id, out handlers) && handlers.Contains(handler);
         }
 
         public void Fire(object sender, global::GameEventArgs e)
