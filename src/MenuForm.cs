@@ -123,8 +123,15 @@ namespace DeformedSteelSpider
                 return;
             }
             GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
-            // This handler is removed in EnterSurvivalGame, or in OnClose. It is subscribed once
-            // however often the video is asked for.
+            SubscribeUnlockSurvivalGame();
+        }
+
+        /// <summary>
+        /// The handler is removed in EnterSurvivalGame, or in OnClose. It is subscribed once
+        /// however often the video is asked for.
+        /// </summary>
+        private void SubscribeUnlockSurvivalGame()
+        {
             if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
             {
                 GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
@@ -197,10 +204,7 @@ namespace DeformedSteelSpider
         {
             PlayUISound(1);
             GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
-            if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
-            {
-                GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
-            }
+            SubscribeUnlockSurvivalGame();
             _tips.SetActive(false);
         }
 
@@ -235,10 +239,7 @@ namespace DeformedSteelSpider
                 // The confirm action plays the unlock video, listens for the unlock and hides the
                 // tips. The cancel action is null.
                 GameEntry.Ad.ShowRewardedVideoAd("UnlockSurvivalGame");
-                if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
-                {
-                    GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
-                }
+                SubscribeUnlockSurvivalGame();
                 _tips.SetActive(false);
             };
 
