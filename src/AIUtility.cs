@@ -137,7 +137,7 @@ namespace DeformedSteelSpider
             // With defense ignored, the full Attack is dealt. Otherwise Attack minus Defense is
             // dealt, for example 30 − 12 = 18. At 0 or less the tooltip shows, even for a dead
             // target.
-            var haram = attacker.GetImpactData().Attack - target.GetImpactData().Defense;
+            var harmHp = attacker.GetImpactData().Attack - target.GetImpactData().Defense;
             if (attacker.IsIgnoreDefense())
             {
                 if (!target.IsDead)
@@ -147,11 +147,11 @@ namespace DeformedSteelSpider
             }
             else
             {
-                if (haram > 0)
+                if (harmHp > 0)
                 {
                     if (!target.IsDead)
                     {
-                        target.ApplyDamage(attacker, haram, DamageForceType.None);
+                        target.ApplyDamage(attacker, harmHp, DamageForceType.None);
                     }
                 }
                 else

@@ -82,11 +82,11 @@ namespace DeformedSteelSpider
             var data = (BossData)MonsterData;
             if (data != null)
             {
-                DRBossSkill bookInfo = dt.GetDataRow(data.SkillId);
-                var skillData = new BossSkillData(GameEntry.Entity.GenerateSerialId(), bookInfo,
+                DRBossSkill skillInfo = dt.GetDataRow(data.SkillId);
+                var skillData = new BossSkillData(GameEntry.Entity.GenerateSerialId(), skillInfo,
                     CachedTransform.position) { Parent = transform };
                 GameEntry.Entity.ShowBossSkill(skillData);
-                switch (bookInfo.BossSkillType)
+                switch (skillInfo.BossSkillType)
                 {
                     case BossSkillType.AttackPowerAddPercent50:
                         // Multiplies attack by 1.5 and truncates, so 45 becomes 67.
@@ -113,7 +113,7 @@ namespace DeformedSteelSpider
                         break;
                 }
                 GameEntry.Sound.PlaySoundWav(14, this, null);
-                UiToolTipUtility.ShowTooltip(this, "Boss释放技能,效果是:" + bookInfo.Description, 5f);
+                UiToolTipUtility.ShowTooltip(this, "Boss释放技能,效果是:" + skillInfo.Description, 5f);
             }
             else
             {

@@ -120,13 +120,13 @@ namespace DeformedSteelSpider
         {
             if (monsterCount > 0)
             {
-                DRBoss MonsterData =GameEntry.DataTable.GetDataTable<DRBoss>().GetDataRow(monsterId);
+                DRBoss bossData =GameEntry.DataTable.GetDataTable<DRBoss>().GetDataRow(monsterId);
                 // All bosses from one call share this data row. The flag is written onto the row
                 // itself, so later reads of the same row see it too.
-                MonsterData.IsNeedTooltip = isNeedTooltip;
+                bossData.IsNeedTooltip = isNeedTooltip;
                 for (int a = 0; a < monsterCount; a++)
                 {
-                    GameEntry.Entity.ShowBoss(new BossData(GameEntry.Entity.GenerateSerialId(), MonsterData));
+                    GameEntry.Entity.ShowBoss(new BossData(GameEntry.Entity.GenerateSerialId(), bossData));
                 }
             }
         }

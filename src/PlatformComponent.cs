@@ -67,12 +67,12 @@ namespace DeformedSteelSpider
         /// <summary>
         /// 设置是否允许本局游戏玩法复活
         /// </summary>
-        /// <param name="isAllowRefe"></param>
-        public void SetReLifeState(bool isAllowRefe)
+        /// <param name="isAllowReLife"></param>
+        public void SetReLifeState(bool isAllowReLife)
         {
             // Where ads are not allowed the result is always false, so passing true cannot enable
             // the feature.
-            this.IsAllowReLife = AllowPlayPlatformAd(PlatformType.HuaWei)&isAllowRefe;
+            this.IsAllowReLife = AllowPlayPlatformAd(PlatformType.HuaWei)&isAllowReLife;
         }
 
         public void SetAddTimeState(bool isAllowAddTime)

@@ -133,17 +133,17 @@ namespace DeformedSteelSpider
 
         private void OnOpenUiFormSuccess(object sender, GameEventArgs e)
         {
-            OpenUIFormSuccessEventArgs comform = (OpenUIFormSuccessEventArgs)e;
+            OpenUIFormSuccessEventArgs ne = (OpenUIFormSuccessEventArgs)e;
             // Only forms opened with this game as user data are handled. Every other form open is
             // ignored.
-            if (comform == null || comform.UserData == null || comform.UserData.GetType() != GetType())
+            if (ne == null || ne.UserData == null || ne.UserData.GetType() != GetType())
             {
                 return;
             }
 
-            if (comform.UIForm.Logic.GetType() == typeof(TipsSmallForm))
+            if (ne.UIForm.Logic.GetType() == typeof(TipsSmallForm))
             {
-                TipsSmallForm tipsSmallForm = (TipsSmallForm)comform.UIForm.Logic;
+                TipsSmallForm tipsSmallForm = (TipsSmallForm)ne.UIForm.Logic;
                 string content = string.Empty;
                 string confirm = string.Empty;
                 string args = string.Empty;

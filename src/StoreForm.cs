@@ -35,9 +35,9 @@ namespace DeformedSteelSpider
         /// </summary>
         private static MenuForm _menuForm;
 
-        public static void SetMeunForm(MenuForm _MenuForm)
+        public static void SetMeunForm(MenuForm menuForm)
         {
-            _menuForm = _MenuForm;
+            _menuForm = menuForm;
         }
 
         #region 重载
@@ -356,13 +356,13 @@ namespace DeformedSteelSpider
                 GameEntry.Resource.LoadAsset(AssetUtility.GetUISpriteAsset(spriteName),
                     new LoadAssetCallbacks((assetName, asset, duration, userData) =>
                     {
-                        var sp = asset as Texture2D;
-                        if (sp)
+                        var texture = asset as Texture2D;
+                        if (texture)
                         {
                             // The rect covers the whole texture and the pivot is centred. For
                             // example, a 256x128 texture gives Rect(0, 0, 256, 128) with pivot
                             // (0.5, 0.5).
-                            var sprite = Sprite.Create(sp, new Rect(0, 0, sp.width, sp.height), Vector2.one * .5f);
+                            var sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one * .5f);
                             if (sprite)
                             {
                                 storeItem.Refresh(id, sprite, coin, storeItemType);
