@@ -103,7 +103,7 @@ namespace DeformedSteelSpider
                         int hp = (int)(MonsterData.MaxHP * 1.5f);
                         MonsterData.MaxHP += hp;
                         MonsterData.HP += hp;
-                        SendHpChangeEnvent();
+                        SendHpChangeEvent();
                         break;
 
                     case BossSkillType.SpeedPercent120:

@@ -10,7 +10,7 @@ namespace DeformedSteelSpider
         /// </summary>
         public static class Layer
         {
-            public const int WaterPoolrLayer = 4;
+            public const int WaterPoolLayer = 4;
             public const int PlayerLayer = 8;
             public const int MonsterLayer = 9;
             public const int BuildingLayer = 10;

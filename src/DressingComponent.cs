@@ -96,7 +96,7 @@ namespace DeformedSteelSpider
             UnRegisterGameEvent();
             if (myPlayer != null)
             {
-                CheckAndHideEntiry(myPlayer);
+                CheckAndHideEntity(myPlayer);
             }
 
             GameEntry.Entity.HideAllLoadingEntities();
@@ -151,7 +151,7 @@ namespace DeformedSteelSpider
         /// <summary>
         /// Lists finery rows only; no other store item type is added.
         /// </summary>
-        public DRStoreItemBase[] GetSotreItems()
+        public DRStoreItemBase[] GetStoreItems()
         {
             InitDataTableAndConfigInfo();
             List<DRStoreItemBase> drAllStoreItem = new List<DRStoreItemBase>();
@@ -300,7 +300,7 @@ namespace DeformedSteelSpider
         /// 隐藏指定角色Entity
         /// </summary>
         /// <param name="dressingItem"></param>
-        private void CheckAndHideEntiry(Entity dressingItem)
+        private void CheckAndHideEntity(Entity dressingItem)
         {
             // An entity with Id 0 is treated as never spawned and is left alone.
             if (dressingItem != null && dressingItem.Id != 0)

@@ -85,7 +85,7 @@ namespace DeformedSteelSpider
                 RefreshTips();
             }
 
-            StoreForm.SetMeunForm(this);
+            StoreForm.SetMenuForm(this);
         }
 
         /// <summary>

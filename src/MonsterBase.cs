@@ -239,7 +239,7 @@ namespace DeformedSteelSpider
         /// <summary>
         /// 发送怪物信息改变事件
         /// </summary>
-        protected void SendHpChangeEnvent()
+        protected void SendHpChangeEvent()
         {
             MonsterInfoChangeEventArgs ne = ReferencePool.Acquire<MonsterInfoChangeEventArgs>();
             ne.Fill(MonsterData.Name, MonsterData.HPRatio, MonsterData.HP + "/" + MonsterData.MaxHP, MonsterData.HeadName);
@@ -259,7 +259,7 @@ namespace DeformedSteelSpider
         {
             MonsterData.HP -= damageHp;
             isInBattleState = true;
-            SendHpChangeEnvent();
+            SendHpChangeEvent();
             AIUtility.ShowHitEffect(CachedTransform.position);
             if (IsDead)
             {

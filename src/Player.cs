@@ -165,7 +165,7 @@ namespace DeformedSteelSpider
 
             weaponPoint = GetComponentsInChildren<WeaponPoint>();
 
-            sighTransform = CachedTransform.Find("SightStart");
+            sightStartTransform = CachedTransform.Find("SightStart");
             sightEndTransform = CachedTransform.Find("SightEnd");
 
             var bodyMeshRenderers = GetComponentsInChildren<PlayerBody>();
@@ -175,7 +175,7 @@ namespace DeformedSteelSpider
                 BodyMeshRenderers[i] = bodyMeshRenderers[i].GetComponent<SkinnedMeshRenderer>();
             }
 
-            ray = new Ray(sighTransform.position, sightEndTransform.position - sighTransform.position);
+            ray = new Ray(sightStartTransform.position, sightEndTransform.position - sightStartTransform.position);
 
             EnabledPlayerEngine(false);
 
@@ -236,7 +236,7 @@ namespace DeformedSteelSpider
         private float followDistance;
         private float followHeight;
 
-        private Transform sighTransform, sightEndTransform;
+        private Transform sightStartTransform, sightEndTransform;
         private Ray ray;
         private RaycastHit hit;
 
@@ -265,8 +265,8 @@ namespace DeformedSteelSpider
             }
             else//如果没有处于战具变形状态
             {
-                ray.origin = sighTransform.position;
-                ray.direction = sightEndTransform.position - sighTransform.position;
+                ray.origin = sightStartTransform.position;
+                ray.direction = sightEndTransform.position - sightStartTransform.position;
                 if (Physics.Raycast(ray, out hit, 1000, 1 << Constant.Layer.MonsterLayer))
                 {
                     BornPointUtility.SetSightPoint(hit.collider.transform.position);
@@ -899,7 +899,7 @@ namespace DeformedSteelSpider
         private void OnTriggerEnter(Collider co)
         {
             // Touching the water layer ends the game at once, whatever the HP is.
-            if (co.gameObject.layer == Constant.Layer.WaterPoolrLayer)
+            if (co.gameObject.layer == Constant.Layer.WaterPoolLayer)
             {
                 GameEntry.Event.Fire(this, ReferencePool.Acquire<GameOverEventArgs>());
             }

@@ -30,12 +30,12 @@ namespace DeformedSteelSpider
         private Dictionary<string, Sprite> spritesDictionary;
 
         /// <summary>
-        /// Static and shared by every StoreForm. It must be set through SetMeunForm before
+        /// Static and shared by every StoreForm. It must be set through SetMenuForm before
         /// OnCloseBtnClick runs, which dereferences it.
         /// </summary>
         private static MenuForm _menuForm;
 
-        public static void SetMeunForm(MenuForm menuForm)
+        public static void SetMenuForm(MenuForm menuForm)
         {
             _menuForm = menuForm;
         }
@@ -195,7 +195,7 @@ namespace DeformedSteelSpider
         /// <summary>
         /// 设置子项数据
         /// </summary>
-        private void RefreshStoreItems(DRStoreItemBase[] drSotreItem)
+        private void RefreshStoreItems(DRStoreItemBase[] drStoreItem)
         {
             for (int i = 0; i < storeItems.Length; ++i)
             {
@@ -203,7 +203,7 @@ namespace DeformedSteelSpider
                 {
                     // StartCoroutine runs IeSetSprite up to its first yield at once, so SetSprite
                     // is called during this loop.
-                    StartCoroutine(IeSetSprite(drSotreItem[i], storeItems[i]));
+                    StartCoroutine(IeSetSprite(drStoreItem[i], storeItems[i]));
                 }
             }
         }
@@ -226,9 +226,9 @@ namespace DeformedSteelSpider
         /// <summary>
         /// 设置图片
         /// </summary>
-        private IEnumerator IeSetSprite(DRStoreItemBase drSotreItem, StoreItem storeItem)
+        private IEnumerator IeSetSprite(DRStoreItemBase drStoreItem, StoreItem storeItem)
         {
-            SetSprite(drSotreItem.SpriteName, storeItem, drSotreItem.Id, drSotreItem.Coin, drSotreItem.StoreItemType);
+            SetSprite(drStoreItem.SpriteName, storeItem, drStoreItem.Id, drStoreItem.Coin, drStoreItem.StoreItemType);
             yield return null;
         }
 

@@ -127,7 +127,7 @@ namespace DeformedSteelSpider.Tests
         {
             using (BootToMenu())
             {
-                DRStoreItemBase[] items = GameEntry.Dressing.GetSotreItems();
+                DRStoreItemBase[] items = GameEntry.Dressing.GetStoreItems();
                 Assert.Equal(0, items[0].Coin);
                 Assert.True(GameEntry.Dressing.HasDress(items[0].Id));
                 Assert.Equal(items[0].Id, GameEntry.Dressing.GetCurrentDressingItem(StoreItemType.Finery));
