@@ -59,8 +59,7 @@ namespace DeformedSteelSpider
             index++;//"CNName"
             TypeId = int.Parse(dataArray[index++]);
             MoveSpeed = float.Parse(dataArray[index++]);
-            int stagePropertyType = int.Parse(dataArray[index++]);
-            StagePropertyType = stagePropertyType.IntConvertToEnum<StagePropertyType>();
+            StagePropertyType = int.Parse(dataArray[index++]).IntConvertToEnum<StagePropertyType>();
             Description = dataArray[index++];
             EffectId = int.Parse(dataArray[index]);
         }

@@ -517,7 +517,7 @@ namespace DeformedSteelSpider
                 else
                 {
                     // When leaving flight from the ground, layer 2 goes through FlyToDown. The
-                    // mid-air path at 448 uses Down instead.
+                    // mid-air path above uses Down instead.
                     InternalSetTrigger("FlyToDown");
                     HidePlayerAircraft();
                     SendFlyingToGroundEvent(false);
@@ -690,12 +690,10 @@ namespace DeformedSteelSpider
             // Ground check: a capsule from the controller centre down to a point just under the
             // feet, tested against the building layer only. For example, extents.y 1, radius 0.5
             // and position y 0 give an end point at y = -0.6.
-            float radius = characterController.bounds.extents.y;
-            Vector3 playerTopPos = CachedTransform.position;
-            playerTopPos.y -= radius - characterController.radius + 0.1f;
-            bool isPlayerInGround = Physics.CheckCapsule(characterController.bounds.center, playerTopPos, characterController.radius, 1 << Constant.Layer.BuildingLayer);
-
-            return isPlayerInGround;
+            float halfHeight = characterController.bounds.extents.y;
+            Vector3 playerBottomPos = CachedTransform.position;
+            playerBottomPos.y -= halfHeight - characterController.radius + 0.1f;
+            return Physics.CheckCapsule(characterController.bounds.center, playerBottomPos, characterController.radius, 1 << Constant.Layer.BuildingLayer);
         }
         /// <summary>
         /// 是否不能移动
