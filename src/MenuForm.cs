@@ -98,10 +98,7 @@ namespace DeformedSteelSpider
             procedureMenu = null;
             GameEntry.Event.Unsubscribe(OpenUIFormSuccessEventArgs.EventId, OnOpenUiFormSuccess);
             // A video still pending must not unlock into a closed menu.
-            if (GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
-            {
-                GameEntry.Event.Unsubscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
-            }
+            UnsubscribeUnlockSurvivalGame();
         }
 
         /// <summary>
@@ -135,6 +132,18 @@ namespace DeformedSteelSpider
             if (!GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
             {
                 GameEntry.Event.Subscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            }
+        }
+
+        /// <summary>
+        /// Unlocked players enter survival without ever subscribing, so the handler is removed only
+        /// if it is there.
+        /// </summary>
+        private void UnsubscribeUnlockSurvivalGame()
+        {
+            if (GameEntry.Event.Check(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame))
+            {
+                GameEntry.Event.Unsubscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
             }
         }
 
@@ -286,7 +295,7 @@ namespace DeformedSteelSpider
             //跳转到游戏界面
             procedureMenu.StartGame();
             // Unsubscribe before closing, so a later unlock event does not start survival again.
-            GameEntry.Event.Unsubscribe(EventUnlockSurvivalGameArgs.EventId, OnUnlockSurvivalGame);
+            UnsubscribeUnlockSurvivalGame();
             Close(true);
         }
 

@@ -128,6 +128,7 @@ namespace DeformedSteelSpider.Tests
                 s.Call("MenuForm", "OnSurvivalGameBtnClick");
                 s.WaitUntil(() => InProcedure<ProcedureMain>());
                 Assert.False(s.Logged("rewarded video shown"));
+                Assert.False(s.Logged("Exception"));
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Game Framework's event component (UnityGameFramework.Runtime.EventComponent): handlers by event id;
 // Fire queues to the next Update, FireNow dispatches at once; the args go back to the ReferencePool afterwards.
-// A handler unsubscribed while an event is dispatched is not called for it; one subscribed twice to an id throws.
+// A handler unsubscribed while an event is dispatched is not called for it; one subscribed twice to an id, or
+// unsubscribed when it is not there, throws.
 using System;
 using System.Collections.Generic;
 using GameFramework;
@@ -29,9 +30,9 @@ namespace UnityGameFramework.Runtime
         public void Unsubscribe(int id, EventHandler<global::GameEventArgs> handler)
         {
             List<EventHandler<global::GameEventArgs>> handlers;
-            if (m_Handlers.TryGetValue(id, out handlers))
+            if (!m_Handlers.TryGetValue(id, out handlers) || !handlers.Remove(handler))
             {
-                handlers.Remove(handler);
+                throw new InvalidOperationException(string.Format("Event '{0}' not exists specified handler.", id));
             }
         }
 
